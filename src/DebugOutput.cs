@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Text))]
+public class DebugOutput : MonoBehaviour {
+
+
+
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public enum eUIButtons
+{
+    None,
+
+
+    Gun,
+
+
+    Bomb,
+
+
+    GunBomb
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum eWeaponType
+{
+    None,
+
+
+    BombDoor,
+
+
+    Gun
+}
