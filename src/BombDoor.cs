@@ -34,7 +34,7 @@ public class BombDoor : Weapon
 
 	void Start()
 	{
-		if(m_WeaponType == eWeaponType.Null)
+		if(m_WeaponType == eWeaponType.None)
 		{
 			m_WeaponType = eWeaponType.BombDoor;
 		}
