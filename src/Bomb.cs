@@ -107,6 +107,7 @@ public class Bomb : MonoBehaviour
 		Helper_Explosion i_ExplosionHelper = obj.AddComponent<Helper_Explosion>();
 		i_ExplosionHelper.Initialise(m_LayerMask, 0, m_Length, m_Force, m_Radius, m_Explosion, true);
         i_ExplosionHelper.SetDamageFalloff(m_DamageFalloff);
+        i_ExplosionHelper.SetDamage(m_Damage);
 		
 		// Every entry whose tag matches spawns its particle, so one hit can produce several
 		// effects; each effect uses its prefab's own rotation.

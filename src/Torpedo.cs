@@ -42,6 +42,7 @@ public class Torpedo : Bomb {
             Helper_Explosion explosion = obj.AddComponent<Helper_Explosion>();
             explosion.Initialise(m_LayerMask, 0.0f, m_Length, m_Force, m_Radius, m_Explosion, true);
             explosion.SetDamageFalloff(m_DamageFalloff);
+            explosion.SetDamage(m_Damage);
 
             foreach (cParticle particle in m_EnvironmentParticles) {
                 if (other.gameObject.CompareTag(particle.m_Tag)) {

@@ -80,6 +80,7 @@ namespace UnityEngine
             {
                 GameObject root = new GameObject(a_Name);
                 a_Build(root);
+                foreach (Component c in root.GetComponentsInChildren<Component>(true)) Normalise(c, 0);
                 return root;
             }
             finally { s_BuildingPrefab = before; }
@@ -201,6 +202,7 @@ namespace UnityEngine
             s_Building++;
             try { s_Scenes[index].build(); }
             finally { s_Building--; }
+            foreach (Component c in s_Objects.Skip(first).SelectMany(g => g.m_Components).ToList()) Normalise(c, 0);
             foreach (GameObject g in s_Objects.Skip(first).ToList())
             {
                 if (g.activeInHierarchy) AwakeObject(g);
@@ -226,6 +228,7 @@ namespace UnityEngine
 
         internal static void OnComponentAdded(Component a_Component)
         {
+            Normalise(a_Component, 0);
             if (a_Component is MonoBehaviour b && Live(a_Component.gameObject)) AwakeBehaviour(b);
         }
 
@@ -291,6 +294,40 @@ namespace UnityEngine
             if (a_Component is MonoBehaviour b && b.m_Awoken) Send(b, "OnDestroy");
             a_Component.m_Destroyed = true;
             if (!(a_Component is Transform)) a_Component.gameObject.m_Components.Remove(a_Component);
+        }
+
+        // Unity's serializer leaves no serialized list, array, string or [Serializable] value null.
+        static void Normalise(object a_Target, int a_Depth)
+        {
+            if (a_Depth > 5) return;
+            for (Type t = a_Target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))) continue;
+                    Type type = f.FieldType;
+                    object value = f.GetValue(a_Target);
+                    if (value == null)
+                    {
+                        if (type == typeof(string)) value = string.Empty;
+                        else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
+                        else if (!typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type)
+                            && (type.IsSerializable || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))))
+                        {
+                            value = System.Activator.CreateInstance(type, true);
+                        }
+                        f.SetValue(a_Target, value);
+                    }
+                    if (value is IList list && !(value is Array))
+                    {
+                        foreach (object item in list)
+                        {
+                            if (item != null && !(item is Object) && item.GetType().IsSerializable && !item.GetType().IsPrimitive && !(item is string)) Normalise(item, a_Depth + 1);
+                        }
+                    }
+                    else if (value != null && !(value is Object) && !(value is string) && !type.IsValueType && type.IsSerializable && !type.IsArray) Normalise(value, a_Depth + 1);
+                }
+            }
         }
 
         // ----- finding -----

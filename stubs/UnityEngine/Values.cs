@@ -336,6 +336,7 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
 
+        public AnimationCurve() { keys = new Keyframe[0]; }
         public AnimationCurve(params Keyframe[] a_Keys) { keys = a_Keys; }
 
         // Cubic Hermite between the keys around t, with each key's tangents; the end values hold

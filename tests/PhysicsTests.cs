@@ -1,0 +1,133 @@
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // The physics that combat runs through, driven by the scripts themselves.
+    public class PhysicsTests
+    {
+        static GameObject Box(string a_Name, Vector3 a_Position, Vector3 a_Size)
+        {
+            GameObject go = new GameObject(a_Name);
+            go.transform.position = a_Position;
+            go.Add<BoxCollider>().size = a_Size;
+            return go;
+        }
+
+        static Entity Target(Vector3 a_Position)
+        {
+            return Box("Hut", a_Position, Vector3.one).Add<Entity>().Set("m_StartingHealth", 200.0f).Set("m_UseDamageSquidge", false);
+        }
+
+        [Fact]
+        public void ABombFallsGoesOffAndDamagesByTheFalloff()
+        {
+            Engine.Fresh();
+            Entity near = null, far = null, outside = null;
+            Engine.Scene(() =>
+            {
+                Box("Ground", Vector3.zero, new Vector3(20, 1, 1));
+                near = Target(new Vector3(0, 1, 0));
+                far = Target(new Vector3(3, 1, 0));
+                outside = Target(new Vector3(6, 1, 0));
+                GameObject bomb = new GameObject("Bomb");
+                bomb.transform.position = new Vector3(0, 6, 0);
+                bomb.Add<Rigidbody>();
+                bomb.Add<SphereCollider>().radius = 0.2f;
+                bomb.Add<Bomb>().Set("m_LayerMask", (LayerMask)(-1)).Set("m_Radius", 4.0f);
+            });
+
+            Engine.Run(0.5f);
+            Assert.Equal(200, near.Health);
+            Engine.Run(1.0f);
+
+            Assert.Null(Object.FindObjectOfType<Bomb>());
+            Assert.InRange(200 - near.Health, 80, 99);
+            Assert.InRange(200 - far.Health, 5, 25);
+            Assert.Equal(200, outside.Health);
+        }
+
+        [Fact]
+        public void ATurretTakesATargetInItsTriggerAndDropsItWhenItLeaves()
+        {
+            Engine.Fresh();
+            Turret turret = null;
+            Entity plane = null;
+            Engine.Scene(() =>
+            {
+                GameObject tower = new GameObject("Turret");
+                SphereCollider range = tower.Add<SphereCollider>();
+                range.isTrigger = true;
+                range.radius = 5;
+                turret = tower.Add<Turret>().Set("m_AcceptedTags", new[] { "Player" });
+                plane = Target(new Vector3(-10, 0, 0));
+                plane.tag = "Player";
+                Rigidbody body = plane.gameObject.Add<Rigidbody>();
+                body.useGravity = false;
+                body.velocity = new Vector3(10, 0, 0);
+                Entity bird = Target(new Vector3(0, 0, 0));
+                bird.gameObject.Add<Rigidbody>().useGravity = false;
+            });
+
+            Engine.Run(0.3f);
+            Assert.Null(turret.Get("m_Target"));
+            Engine.Run(0.6f);
+            Assert.Same(plane, turret.Get("m_Target"));
+            Engine.Run(1.2f);
+            Assert.Null(turret.Get("m_Target"));
+        }
+
+        [Fact]
+        public void APickupHealsTheEntityThatFliesIntoItAndIsGone()
+        {
+            Engine.Fresh();
+            Entity plane = null;
+            Pickup pickup = null;
+            Engine.Scene(() =>
+            {
+                GameObject health = new GameObject("Health");
+                health.Add<SphereCollider>().isTrigger = true;
+                pickup = health.Add<Pickup>();
+                pickup.m_PickupType = ePickupType.Health;
+                pickup.m_Value = 30;
+                pickup.m_StartVelocity = 0;
+                pickup.m_Acceleration = 0;
+                plane = Target(new Vector3(-3, 0, 0));
+                Rigidbody body = plane.gameObject.Add<Rigidbody>();
+                body.useGravity = false;
+                body.velocity = new Vector3(10, 0, 0);
+            });
+            Engine.Run(0.1f);
+            plane.Damage(0, 100);
+
+            Engine.Run(0.5f);
+
+            Assert.Equal(130, plane.Health);
+            Assert.True(pickup == null);
+        }
+
+        [Fact]
+        public void AGunThatNeedsLineOfSightDoesNotFireAtAWall()
+        {
+            Engine.Fresh();
+            Gun gun = null;
+            GameObject wall = null;
+            Engine.Scene(() =>
+            {
+                GameObject barrel = new GameObject("Gun");
+                barrel.transform.rotation = Quaternion.LookRotation(Vector3.right);
+                gun = barrel.Add<Gun>().Set("m_ClipSize", 10).Set("m_ClipAmmo", 10);
+                gun.RequireLineOfSight = true;
+                wall = Box("Wall", new Vector3(5, 0, 0), Vector3.one);
+            });
+            Engine.Run(0.1f);
+
+            gun.Shoot();
+            Assert.Equal(10, gun.ClipAmmo);
+            wall.tag = "Player";
+            gun.Shoot();
+            Assert.Equal(9, gun.ClipAmmo);
+        }
+    }
+}
