@@ -65,6 +65,8 @@ namespace UnityEngine
         public static void SetDataPath(string a_Path) { Application.persistentDataPath = a_Path; PlayerPrefs.s_Values = null; }
         public static void RegisterScene(string a_Name, Action a_Build) { s_Scenes.Add((a_Name, a_Build)); }
         public static void SetLayer(int a_Layer, string a_Name) { s_Layers[a_Name] = a_Layer; }
+        /// <summary>The physics settings' layer matrix: colliders on these two layers never meet.</summary>
+        public static void IgnoreLayerCollision(int a_Layer1, int a_Layer2) { Physics.s_Ignored.Add((a_Layer1, a_Layer2)); Physics.s_Ignored.Add((a_Layer2, a_Layer1)); }
         public static void RegisterResource(string a_Path, Object a_Asset) { s_Resources[a_Path] = a_Asset; }
         internal static int LayerOf(string a_Name) { return s_Layers.TryGetValue(a_Name, out int layer) ? layer : -1; }
         internal static Object LoadResource(string a_Path) { return s_Resources.TryGetValue(a_Path, out Object o) ? o : null; }
@@ -377,6 +379,7 @@ namespace UnityEngine
             {
                 Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
                 Errors.Add(inner);
+                Console.Error.WriteLine(inner);
                 Debug.Report(inner.GetType().Name + ": " + inner.Message, inner.StackTrace, LogType.Exception);
             }
         }
@@ -396,9 +399,21 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour b in g.m_Components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (b.m_Started && !b.m_Destroyed && b.enabled && g.activeInHierarchy) yield return b;
+                    if (b.m_Started && !b.m_Destroyed && b.enabled && g.activeInHierarchy && !Leaving(b)) yield return b;
                 }
             }
+        }
+
+        // An object whose Destroy has been asked for gets no more frame messages before it goes.
+        static bool Leaving(Component a_Component)
+        {
+            if (s_ToDestroy.Count == 0) return false;
+            if (s_ToDestroy.Contains(a_Component)) return true;
+            for (Transform t = a_Component.transform; t != null; t = t.m_Parent)
+            {
+                if (s_ToDestroy.Contains(t.gameObject)) return true;
+            }
+            return false;
         }
 
         static void Broadcast(string a_Name)
@@ -496,8 +511,9 @@ namespace UnityEngine
 
         static void CopyFields(object a_From, object a_To, Dictionary<object, object> a_Map)
         {
-            for (Type t = a_From.GetType(); t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = a_From.GetType(); t != typeof(Component); t = t.BaseType)
             {
+                if (t == typeof(MonoBehaviour)) continue;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     f.SetValue(a_To, CopyValue(f.GetValue(a_From), a_Map));

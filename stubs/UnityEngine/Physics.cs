@@ -194,8 +194,9 @@ namespace UnityEngine
     public static class Physics
     {
         static HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
+        internal static HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
 
-        internal static void Reset() { s_Contacts.Clear(); }
+        internal static void Reset() { s_Contacts.Clear(); s_Ignored.Clear(); }
 
         static List<Collider> Colliders() { return Host.SceneObjects().SelectMany(g => g.GetComponents<Collider>()).Where(c => c.Active).ToList(); }
 
@@ -233,6 +234,7 @@ namespace UnityEngine
                     Rigidbody bodyB = b.attachedRigidbody;
                     if (ReferenceEquals(bodyA, bodyB)) continue;
                     if (bodyB != null && a.GetInstanceID() > b.GetInstanceID()) continue;
+                    if (s_Ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     if (Overlap(a, b)) now.Add((a, b));
                 }
             }
