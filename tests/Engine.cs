@@ -22,6 +22,7 @@ namespace Tests
             Host.SetDataPath(Data);
             Host.Output = TextWriter.Null;
             GameController.m_PlayerShip = null;
+            LoadingScreen.m_LevelName = string.Empty;
         }
 
         /// <summary>Registers one scene built by a_Build and loads it.</summary>

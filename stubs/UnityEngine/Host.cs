@@ -47,9 +47,14 @@ namespace UnityEngine
         public static List<Exception> Errors = new List<Exception>();
         public static IReadOnlyList<string> GuiLabels { get { return s_GuiLabels; } }
 
-        /// <summary>Forgets every object, scene, asset, layer and key, and resets time.</summary>
+        /// <summary>
+        /// Starts afresh: destroys every object as on quitting (OnDestroy runs), then forgets every
+        /// scene, asset, layer and key, and resets time.
+        /// </summary>
         public static void Reset()
         {
+            foreach (GameObject g in s_Objects.ToList()) Destroy(g);
+            FlushDestroys();
             s_Objects.Clear(); s_ToDestroy.Clear(); s_Scenes.Clear(); s_Resources.Clear(); s_Layers.Clear();
             s_Coroutines.Clear(); s_Held.Clear(); s_HeldBefore.Clear(); s_Down.Clear(); s_GuiLabels.Clear();
             Errors.Clear(); Physics.Reset();
@@ -173,7 +178,7 @@ namespace UnityEngine
                 s_PendingAsync.progress = 1;
                 s_PendingAsync = null;
             }
-            else if (s_PendingAsync != null) s_PendingAsync.progress = 0.9f;
+            else if (s_PendingAsync != null) s_PendingAsync.progress = Math.Min(0.9f, s_PendingAsync.progress + 0.3f);
             if (s_PendingScene >= 0) DoSceneLoad();
         }
 

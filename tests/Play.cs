@@ -1,0 +1,42 @@
+using System.IO;
+using System.Linq;
+using Example;
+using UnityEngine;
+
+namespace Tests
+{
+    // Starts the example's game and types commands at it, as a player would.
+    public class Play
+    {
+        readonly StringWriter m_Out = new StringWriter();
+        Commands m_Commands;
+
+        /// <summary>A first run over an empty data folder, from a_Scene or the first scene.</summary>
+        public static Play Start(string a_Scene = null)
+        {
+            Engine.Fresh();
+            return Again(a_Scene);
+        }
+
+        /// <summary>Another run over the same data folder.</summary>
+        public static Play Again(string a_Scene = null)
+        {
+            Play play = new Play();
+            play.m_Commands = Program.Start(Engine.Data, a_Scene, play.m_Out);
+            return play;
+        }
+
+        /// <summary>Types the lines and returns what they printed.</summary>
+        public string Do(params string[] a_Lines)
+        {
+            int start = m_Out.GetStringBuilder().Length;
+            foreach (string line in a_Lines) m_Commands.Run(line);
+            return m_Out.ToString().Substring(start);
+        }
+
+        public static GameObject Find(string a_Path) { return Commands.Find(a_Path).First(); }
+        public static T Find<T>(string a_Path) { return Find(a_Path).GetComponent<T>(); }
+        public static bool Active(string a_Path) { return Host.SceneObjects().Any(g => Commands.PathOf(g) == a_Path && g.activeInHierarchy); }
+        public static string SaveFile { get { return File.ReadAllText(Path.Combine(Engine.Data, "PlayerData.data")); } }
+    }
+}
