@@ -63,7 +63,7 @@ namespace Example
                         .Set("m_DeathParticles", new[] { Prefab("BigExplosion") })
                         .Set("m_DamageParticles", new[] { new Entity.cDamageParticle { m_Particle = smoke, m_ActivateAtHealth = 30 } });
                     root.Child("GunLocator", new Vector3(-0.8f, 0, 0)).Add<GunLocator>().transform.localRotation = Quaternion.Euler(0, -90, 0);
-                    root.Child("BombDoorLocator", new Vector3(0, -0.6f, 0)).Add<BombDoorLocator>();
+                    root.Child("BombDoorLocator", new Vector3(0, -1.0f, 0)).Add<BombDoorLocator>();
                     root.Child("SpecialLocator", new Vector3(0.3f, -0.6f, 0)).Add<SpecialLocator>();
                     root.Child("Wheels", new Vector3(0, -0.4f, 0)).Add<PlaneWheel>();
                 }, "Planes/" + plane);
@@ -179,7 +179,7 @@ namespace Example
             return AddPrefab(a_Name, g =>
             {
                 Body(g, true);
-                Box<SphereCollider>(g, new Vector3(0.25f, 0, 0));
+                Box<SphereCollider>(g, new Vector3(0.2f, 0, 0));
                 g.Add<MeshRenderer>();
                 g.Add<AudioSource>();
                 T bomb = g.Add<T>();
@@ -199,7 +199,7 @@ namespace Example
                 BombDoor door = g.Add<BombDoor>();
                 door.m_Bomb = a_Bomb;
                 door.m_BombsPerDrop = a_PerDrop;
-                door.m_BombDropDelay = 0.3f;
+                door.m_BombDropDelay = 0.4f;
                 door.m_BombReloadDelay = a_Reload;
             }, "Bombs/" + a_Name);
         }
@@ -230,9 +230,9 @@ namespace Example
                 Pickup pickup = g.Add<Pickup>();
                 pickup.m_PickupType = ePickupType.Health;
                 pickup.m_Value = 25;
-                pickup.m_StartVelocity = 0.2f;
-                pickup.m_Acceleration = 0.1f;
-                pickup.m_MaxVelocity = 0.5f;
+                pickup.m_StartVelocity = 0.1f;
+                pickup.m_Acceleration = 0.02f;
+                pickup.m_MaxVelocity = 0.3f;
                 pickup.Set("m_AcceptedTags", new[] { "Player" });
             });
 
@@ -271,7 +271,7 @@ namespace Example
 
                     GameObject turret = Target(root, "Turret", new Vector3(6, 0.5f, 0), Vector3.one, eObjectiveType.Secondary, 50, 30);
                     Box<SphereCollider>(turret, new Vector3(25, 0, 0), true);
-                    turret.Add<Turret>().Set("m_AcceptedTags", new[] { "Player" });
+                    turret.Add<Turret>().Set("m_AcceptedTags", new[] { "Player" }).m_Range = 25;
                     GameObject gun = (GameObject)UnityEngine.Object.Instantiate(Prefab("TurretGun"));
                     gun.name = "TurretGun";
                     gun.transform.SetParent(turret.transform, false);
@@ -286,9 +286,9 @@ namespace Example
                     GameObject health = (GameObject)UnityEngine.Object.Instantiate(Prefab("HealthPickup"));
                     health.name = "Health";
                     health.transform.SetParent(root.transform, false);
-                    health.transform.localPosition = new Vector3(12, 3, 0);
+                    health.transform.localPosition = new Vector3(12, 9, 0);
 
-                    GameObject flak = root.Child("Flak", new Vector3(0, 14, 0));
+                    GameObject flak = root.Child("Flak", new Vector3(0, 10, 0));
                     Box<BoxCollider>(flak, new Vector3(4, 4, 4));
                     flak.Add<EntityDamageBox>().Set("m_AcceptedTags", new[] { "Player" });
                     GameObject whirlpool = root.Child("Whirlpool", new Vector3(width / 2 + 3, -0.8f, 0));

@@ -16,14 +16,16 @@ namespace Example
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "Planes");
             string scene = null;
+            int seed = Environment.TickCount;
             for (int i = 0; i + 1 < a_Args.Length; i += 2)
             {
                 if (a_Args[i] == "--data") data = a_Args[i + 1];
                 else if (a_Args[i] == "--scene") scene = a_Args[i + 1];
+                else if (a_Args[i] == "--seed") seed = int.Parse(a_Args[i + 1]);
             }
             Directory.CreateDirectory(data);
 
-            Commands commands = Start(data, scene, Console.Out);
+            Commands commands = Start(data, scene, Console.Out, seed);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -33,9 +35,10 @@ namespace Example
         }
 
         /// <summary>Sets up the engine for the game and loads its first scene, or a_Scene.</summary>
-        public static Commands Start(string a_DataPath, string a_Scene, TextWriter a_Out)
+        public static Commands Start(string a_DataPath, string a_Scene, TextWriter a_Out, int a_Seed)
         {
             Host.Reset();
+            Host.SetSeed(a_Seed);
             Host.SetDataPath(a_DataPath);
             Host.Output = a_Out;
             Host.SceneLoaded += name => a_Out.WriteLine("scene: " + name);

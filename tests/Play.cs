@@ -22,7 +22,7 @@ namespace Tests
         public static Play Again(string a_Scene = null)
         {
             Play play = new Play();
-            play.m_Commands = Program.Start(Engine.Data, a_Scene, play.m_Out);
+            play.m_Commands = Program.Start(Engine.Data, a_Scene, play.m_Out, 1);
             return play;
         }
 

@@ -410,7 +410,7 @@ namespace UnityEngine
         }
 
         // An object whose Destroy has been asked for gets no more frame messages before it goes.
-        static bool Leaving(Component a_Component)
+        internal static bool Leaving(Component a_Component)
         {
             if (s_ToDestroy.Count == 0) return false;
             if (s_ToDestroy.Contains(a_Component)) return true;

@@ -69,7 +69,7 @@ namespace UnityEngine
             }
         }
 
-        internal bool Active { get { return enabled && !m_Destroyed && gameObject.m_InScene && gameObject.activeInHierarchy; } }
+        internal bool Active { get { return enabled && !m_Destroyed && gameObject.m_InScene && gameObject.activeInHierarchy && !Host.Leaving(this); } }
         internal abstract Vector3 Centre { get; }
         // Closest point of the collider to a point (the point itself when inside).
         internal abstract Vector3 Closest(Vector3 a_Point);

@@ -1,0 +1,192 @@
+using System;
+using System.Linq;
+using Example;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // Jobs 7 to 15, typed at the example's level scenes.
+    public class LevelTests
+    {
+        /// <summary>A level loaded with the plane and fittings that the menu's Play hands on.</summary>
+        public static Play Level(string a_Scene, string a_Plane = null, string a_Gun = null, string a_Bomb = null, float a_Speed = 0, float a_Manu = 0)
+        {
+            Engine.Fresh();
+            GameController.m_PlayerShip = a_Plane;
+            GameController.m_PlayerGun = a_Gun;
+            GameController.m_PlayerBomb = a_Bomb;
+            GameController.m_PlayerSpeed = a_Speed;
+            GameController.m_PlayerManu = a_Manu;
+            Play play = Play.Again(a_Scene);
+            play.Do("wait 0.05");
+            return play;
+        }
+
+        public static PlayerController Plane { get { return GameController.m_PlayerController; } }
+        public static Vector3 Pivot { get { return Plane.Pivot.transform.position; } }
+
+        public static void Until(Play a_Play, Func<bool> a_Done)
+        {
+            for (int i = 0; i < 1200 && !a_Done(); i++) a_Play.Do("wait 0.0167");
+            Assert.True(a_Done());
+        }
+
+        static int Count(string a_Name) { return Host.SceneObjects().Count(g => g.name == a_Name); }
+
+        [Fact]
+        public void TheChosenPlaneStartsAtTheSpawnWithItsFittings()
+        {
+            Level("WaterIsland", "Stuka", "BurstCannon", "TorpedoDoor", -2, 20);
+            Assert.Equal("Stuka(Clone)", Plane.name);
+            Assert.InRange(Pivot.x, 0, 0.5f);
+            Assert.Equal(10, Pivot.y, 3);
+            Assert.Equal(-18, Plane.MaxSpeed);
+            Assert.Equal(200, Plane.RotationSpeed);
+            Gun gun = Plane.GetComponentInChildren<Gun>();
+            Assert.Equal("BurstCannon(Clone)", gun.name);
+            Assert.Equal(new Vector3(-0.8f, 0, 0), gun.transform.localPosition);
+            Assert.Equal("TorpedoDoor(Clone)", Plane.GetComponentInChildren<BombDoor>().name);
+            Assert.Empty(Plane.GetComponentsInChildren<GunLocator>());
+            Assert.Empty(Plane.GetComponentsInChildren<BombDoorLocator>());
+            Assert.Empty(Plane.GetComponentsInChildren<PlaneWheel>());
+            Assert.Same(Plane.gameObject, UnityEngine.Object.FindObjectOfType<CameraController>().m_FollowTarget);
+            Assert.False(Play.Active("Plane"));
+            Assert.True(Play.Active("InGameCanvas/HUD/GunButton") && Play.Active("InGameCanvas/HUD/BombButton"));
+
+            Level("WaterIsland", "Spitfire", "MachineGun");
+            Assert.False(Play.Active("InGameCanvas/HUD/BombButton"));
+            Assert.Equal(new Vector2(560, -50), Play.Find<RectTransform>("InGameCanvas/HUD/GunButton").anchoredPosition);
+
+            Level("WaterIsland");
+            Assert.Equal("Plane", Plane.name);
+            Assert.Empty(Plane.GetComponentsInChildren<PlaneWheel>());
+            Assert.Same(Plane.gameObject, UnityEngine.Object.FindObjectOfType<CameraController>().m_FollowTarget);
+        }
+
+        [Fact]
+        public void ThePlaneFliesTurnsAndKeepsToItsLimits()
+        {
+            Play play = Level("WaterIsland", "Spitfire");
+            play.Do("hold W 1");
+            Assert.Equal(1, Plane.m_EngineThrottle, 3);
+            Assert.Equal(1.3f, Plane.GetComponent<AudioSource>().pitch, 3);
+            float x = Pivot.x;
+            play.Do("wait 0.5");
+            Assert.InRange(Pivot.x - x, 9.5f, 10.5f);
+            play.Do("hold S 0.5");
+            Assert.Equal(0.5f, Plane.m_EngineThrottle, 1);
+            Assert.Contains("0.25", play.Do("call UI_InGame.OnValueChanged 0.25"));
+            Assert.Equal(0.25f, Plane.m_EngineThrottle);
+
+            play.Do("hold A 0.5", "wait 0.2");
+            Assert.Equal(90, (float)Plane.Get("m_CurrentRotation"), 0);
+            Assert.True(Plane.Velocity.y > 7 && Math.Abs(Plane.Velocity.x) < 0.1f);
+            Assert.Equal(90, Quaternion.Angle(Plane.transform.localRotation, Quaternion.identity), 1);
+            play.Do("call UI_InGame.OnValueChanged 1", "wait 3");
+            Assert.InRange(Pivot.y, 36, 40);
+            Assert.True(Plane.Velocity.y < 10);
+            Assert.True(UnityEngine.Object.FindObjectOfType<CameraController>().m_CurrentRotation > 0);
+
+            play.Do("drag InGameCanvas/HUD/Joystick -590 -250", "wait 8");
+            Assert.Equal(180, (float)Plane.Get("m_CurrentRotation"), 0);
+            Assert.InRange(Quaternion.Angle(Plane.transform.localRotation, Quaternion.identity), 170, 180);
+            Assert.InRange(Pivot.x, -10, -9);
+
+            play.Do("key K");
+            Assert.True(Plane == null);
+        }
+
+        [Fact]
+        public void GunsFireReloadBurstAndShowOnTheHud()
+        {
+            Play play = Level("WaterIsland", "Spitfire", "MachineGun");
+            Text ammo = Play.Find<Text>("InGameCanvas/HUD/Ammo");
+            play.Do("hold Space 0.55", "wait 0.02");
+            Gun gun = Plane.GetComponentInChildren<Gun>();
+            Assert.Equal(gun.ClipAmmo.ToString(), ammo.text);
+            Assert.InRange(gun.ClipAmmo, 14, 15);
+            Projectile bullet = Play.Find<Projectile>("Bullet(Clone)");
+            Assert.InRange(bullet.GetComponent<Rigidbody>().velocity.x, 43, 45);
+            play.Do("hold Space 1.5");
+            Assert.Equal("0", ammo.text);
+            Assert.True(Play.Active("InGameCanvas/HUD/GunReload"));
+            float bar = Play.Find<RectTransform>("InGameCanvas/HUD/GunReload/Bar").sizeDelta.y;
+            Assert.InRange(bar, 1, 59);
+            play.Do("wait 1.5");
+            Assert.Equal("20", ammo.text);
+            Assert.False(Play.Active("InGameCanvas/HUD/GunReload"));
+
+            play = Level("WaterIsland", "Spitfire", "BurstCannon");
+            Gun cannon = Plane.GetComponentInChildren<Gun>();
+            GunBarrel top = cannon.GetComponentsInChildren<GunBarrel>()[0];
+            Vector3 rest = top.transform.localPosition;
+            play.Do("hold Space 0.05");
+            Assert.NotEqual(rest, top.transform.localPosition);
+            play.Do("hold Space 0.6");
+            Assert.Equal(9, cannon.ClipAmmo);
+            Assert.Equal(1, cannon.Get("m_NextBarrel"));
+            Assert.True(Count("Casing(Clone)") >= 1);
+            play.Do("wait 0.2", "hold Space 0.6");
+            Assert.Equal(6, cannon.ClipAmmo);
+            Assert.Equal(rest, top.transform.localPosition);
+
+            play = Level("WaterIsland", "Spitfire", "RocketPod");
+            play.Do("wait 1");
+            Assert.Equal(2, Count("Rocket(Clone)"));
+            Assert.Equal(string.Empty, Play.Find<Text>("InGameCanvas/HUD/Ammo").text);
+        }
+
+        [Fact]
+        public void BombsDropInBurstsReloadAndBlowUpWhatTheyHit()
+        {
+            Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
+            Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker");
+            Until(play, () => Pivot.x >= 3.8f);
+            play.Do("key LeftControl", "wait 0.85");
+            Assert.Equal(3, Count("Bomb(Clone)"));
+            Assert.True(Play.Active("InGameCanvas/HUD/BombReload"));
+            play.Do("key LeftControl");
+            Assert.Equal(3, Count("Bomb(Clone)"));
+            play.Do("wait 1.5");
+            Assert.True(bunker == null);
+            Assert.Equal(0, Count("Bomb(Clone)"));
+            Assert.True(Count("BigExplosion(Clone)") >= 1);
+            play.Do("wait 2");
+            Assert.Equal(0, Count("BigExplosion(Clone)") + Count("Explosion(Clone)"));
+            Assert.False(Play.Active("InGameCanvas/HUD/BombReload"));
+        }
+
+        [Fact]
+        public void EntitiesAreHurtHealedAndKilledAndScore()
+        {
+            Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
+            Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker#1");
+            Until(play, () => Pivot.x >= 7.0f);
+            play.Do("key LeftControl");
+            Until(play, () => Plane.transform.localScale.x > 1.2f);
+            Until(play, () => Plane.GetComponent<FlashAndGrowNotJustForTheShow>() == null);
+            Assert.Equal(Vector3.one, Plane.transform.localScale);
+            play.Do("wait 1.5");
+            Assert.InRange(bunker.Health, 1, 20);
+            Assert.True(bunker.transform.GetChild(0).gameObject.activeSelf);
+
+            Until(play, () => Pivot.x > 20);
+            Assert.True(Plane.Health <= 90);
+            float hurt = Plane.Health;
+            Until(play, () => Count("Health") == 1);
+            Assert.True(Plane.Health > hurt);
+
+            Until(play, () => Pivot.x >= 46);
+            play.Do("key LeftControl", "wait 2");
+            Assert.True(Play.Find<Entity>("Atoll(Clone)/Bunker") == bunker);
+            Assert.Equal(1, GameController.ObjectivesRemaining);
+            Assert.Matches("^0001[56]0$", Play.Find<Text>("InGameCanvas/HUD/Score").text);
+
+            play.Do("hold D 0.5", "call UI_InGame.OnValueChanged 1", "wait 2");
+            Assert.True(Plane == null);
+        }
+    }
+}
