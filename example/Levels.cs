@@ -47,14 +47,14 @@ namespace Example
             water.tag = "Water";
             water.layer = WaterLayer;
             water.transform.position = new Vector3(0, -1.5f, 0);
-            Box<BoxCollider>(water, new Vector3(4000, 1, 20));
+            Box<BoxCollider>(water, new Vector3(4000, 1, 200));
             GameObject seabed = new GameObject("Seabed");
             seabed.layer = GroundLayer;
             seabed.transform.position = new Vector3(0, -20, 0);
-            Box<BoxCollider>(seabed, new Vector3(4000, 1, 20));
+            Box<BoxCollider>(seabed, new Vector3(4000, 1, 200));
             GameObject abyss = new GameObject("Abyss");
             abyss.transform.position = new Vector3(0, -30, 0);
-            Box<BoxCollider>(abyss, new Vector3(4000, 2, 40), true);
+            Box<BoxCollider>(abyss, new Vector3(4000, 2, 400), true);
             abyss.Add<KillBox>();
 
             GameObject cloud = new GameObject("Cloud");

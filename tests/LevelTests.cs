@@ -188,5 +188,119 @@ namespace Tests
             play.Do("hold D 0.5", "call UI_InGame.OnValueChanged 1", "wait 2");
             Assert.True(Plane == null);
         }
+
+        [Fact]
+        public void TurretsTakeTheirTargetFireAndDropItWhenItLeaves()
+        {
+            Play play = Level("WaterIsland", "Spitfire", "MachineGun");
+            Turret turret = Play.Find<Turret>("Atoll(Clone)/Turret#1");
+            play.Do("wait 1.5");
+            Assert.Same(Plane, turret.Get("m_Target"));
+            Vector3 toPlane = (Plane.transform.position - turret.transform.position).normalized;
+            Assert.True(Vector3.Dot(turret.transform.forward, toPlane) > 0.99f);
+            Assert.True(Count("TurretBullet(Clone)") > 0);
+            Assert.True(Plane.Health < 100);
+            Assert.Equal(Plane.Health * 2, Play.Find<RectTransform>("InGameCanvas/HUD/HealthBar").sizeDelta.x, 1);
+
+            play.Do("call UI_InGame.OnValueChanged 1");
+            Until(play, () => Pivot.x > 46);
+            Assert.Null(turret.Get("m_Target"));
+        }
+
+        [Fact]
+        public void IslandsAreLaidOutAndShiftedBackWithTheWorld()
+        {
+            Play play = Level("EndlessIsland", "Spitfire");
+            IslandController islands = IslandController.Instance;
+            Assert.Equal(66.67f, islands.m_Islands[0].m_PercentChance, 2);
+            var level = (System.Collections.Generic.List<Island>)islands.Get("m_Level");
+            Assert.Equal(6, level.Count);
+            Assert.Equal(0, level[0].transform.position.x + level[0].m_Neg, 3);
+            for (int i = 1; i < level.Count; i++)
+            {
+                float gap = level[i].transform.position.x + level[i].m_Neg - (level[i - 1].transform.position.x + level[i - 1].m_Pos);
+                Assert.InRange(gap, 10, 30);
+            }
+            Assert.Equal(0, Count("Props"));
+            GameObject[] props = Host.SceneObjects().Where(g => g.name == "Palm(Clone)" || g.name == "Crate(Clone)").ToArray();
+            Assert.InRange(props.Length, 1, level.Count);
+            Assert.All(props, p => Assert.NotNull(p.transform.parent.GetComponent<Island>()));
+
+            Island first = level[0];
+            float width = first.GetTotalWidth();
+            Transform cloud = Play.Find("Cloud").transform;
+            ParticleSystem smoke = Play.Find<ParticleSystem>("Ship/Funnel");
+            play.Do("call UI_InGame.OnValueChanged 1");
+            Until(play, () => Pivot.x > 99);
+            float x = Pivot.x;
+            play.Do("wait 0.1");
+            Assert.True(first == null);
+            Assert.Equal(6, level.Count);
+            Assert.InRange(Pivot.x, x - width, x - width + 3);
+            Assert.Equal(60 - width, cloud.position.x, 2);
+            ParticleSystem.Particle[] particles = new ParticleSystem.Particle[2];
+            smoke.GetParticles(particles);
+            Assert.Equal(120 - width, particles[0].position.x, 2);
+        }
+
+        [Fact]
+        public void ClearingTheLevelEndsTheGameAndBanksTheScore()
+        {
+            Play play = Play.Start();
+            play.Do("wait 3", "key Space", "key Space", "key Space", "wait 0.1");
+            Until(play, () => Pivot.x >= 3.8f);
+            play.Do("key LeftControl");
+            Until(play, () => Pivot.x >= 46);
+            Assert.Equal(((int)GameController.Instance.Score).ToString("D6"), Play.Find<Text>("InGameCanvas/HUD/Score").text);
+            Assert.Equal(1, GameController.ObjectivesRemaining);
+            play.Do("key LeftControl", "wait 2.5");
+
+            Assert.Equal(0, GameController.ObjectivesRemaining);
+            Assert.True(Play.Active("InGameCanvas/GameOver"));
+            Assert.False(Play.Active("InGameCanvas/HUD"));
+            int score = (int)GameController.Instance.Score;
+            Assert.True(score >= 300);
+            Assert.Equal(score.ToString(), Play.Find<Text>("InGameCanvas/GameOver/FinalScore").text);
+            Assert.Equal(score, DataManager.Instance.PlayerData.Money);
+            Assert.StartsWith("Money:" + score + "|", Play.SaveFile);
+
+            play = Level("WaterIsland", "Spitfire");
+            play.Do("key K", "wait 0.1");
+            Assert.True(Play.Active("InGameCanvas/GameOver"));
+        }
+
+        [Fact]
+        public void ThePauseMenuStopsAndRestartsTheGameAndMutesTheMusic()
+        {
+            Play play = Level("WaterIsland", "Spitfire");
+            float x = Pivot.x;
+            play.Do("call UI_InGame.PauseGame", "wait 1");
+            Assert.Equal(0, Time.timeScale);
+            Assert.Equal(x, Pivot.x, 2);
+            Assert.True(Play.Active("InGameCanvas/PauseMenu") && !Play.Active("InGameCanvas/HUD"));
+            Game.Mixer.GetFloat("SoundEffectsVolume", out float effects);
+            Assert.Equal(-80, effects);
+
+            play.Do("call UI_InGame.ToggleMusicMute");
+            Game.Mixer.GetFloat("MusicVolume", out float music);
+            Assert.Equal(-80, music);
+            Assert.True(Play.Active("InGameCanvas/PauseMenu/MusicOff") && !Play.Active("InGameCanvas/PauseMenu/MusicOn"));
+            play.Do("call UI_InGame.ToggleMusicMute");
+            Assert.True(Play.Active("InGameCanvas/PauseMenu/MusicOn") && !Play.Active("InGameCanvas/PauseMenu/MusicOff"));
+
+            play.Do("call UI_InGame.UnpauseGame", "wait 0.5");
+            Assert.Equal(1, Time.timeScale);
+            Game.Mixer.GetFloat("SoundEffectsVolume", out effects);
+            Assert.Equal(0, effects);
+            Assert.True(Pivot.x > x + 1);
+
+            play.Do("call UI_InGame.PauseGame");
+            Assert.Contains("scene: WaterIsland", play.Do("call UI_InGame.RestartGame"));
+            Assert.Equal(1, Time.timeScale);
+            string output = play.Do("call UI_InGame.PauseGame", "call UI_InGame.QuitGame", "wait 0.2");
+            Assert.Contains("scene: LoadingScreen", output);
+            Assert.Contains("scene: Mainmenuy", output);
+            Assert.Equal(1, Time.timeScale);
+        }
     }
 }

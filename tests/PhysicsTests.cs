@@ -129,5 +129,29 @@ namespace Tests
             gun.Shoot();
             Assert.Equal(9, gun.ClipAmmo);
         }
+
+        [Fact]
+        public void KillBoxesKillEntitiesTheyAcceptAndRemoveWhatFallsIn()
+        {
+            Engine.Fresh();
+            Entity plane = null, bird = null;
+            GameObject rock = null;
+            Engine.Scene(() =>
+            {
+                Box("Whirlpool", Vector3.zero, new Vector3(4, 1, 4)).Add<EntityKillBox>().Set("m_RejectedTags", new[] { "Bird" }).GetComponent<Collider>().isTrigger = true;
+                Box("Abyss", new Vector3(20, 0, 0), new Vector3(4, 1, 4)).Add<KillBox>().GetComponent<Collider>().isTrigger = true;
+                plane = Target(new Vector3(0, 3, 0));
+                bird = Target(new Vector3(0, 3, 0.01f));
+                bird.tag = "Bird";
+                rock = Box("Rock", new Vector3(20, 3, 0), Vector3.one);
+                foreach (GameObject faller in new[] { plane.gameObject, bird.gameObject, rock }) faller.Add<Rigidbody>();
+            });
+
+            Engine.Run(1.0f);
+
+            Assert.True(plane == null);
+            Assert.False(bird == null);
+            Assert.True(rock == null);
+        }
     }
 }
