@@ -67,7 +67,60 @@ namespace Example
             ParticleSystem smoke = Particles(ship.Child("Funnel", new Vector3(0, 2, 0)), 5, true);
             smoke.SetParticles(new[] { new ParticleSystem.Particle { position = new Vector3(120, 3, 4) }, new ParticleSystem.Particle { position = new Vector3(119, 5, 4) } }, 2);
 
+            Gadgets(a_Endless, plane, camera);
             InGameCanvas();
+        }
+
+        // The level's activators and helpers, as a designer placed them.
+        static void Gadgets(bool a_Endless, GameObject a_Plane, GameObject a_Camera)
+        {
+            GameObject spawn = GameObject.FindGameObjectWithTag("Spawn");
+            Mesh(spawn.Child("Marker"), new Vector3(1, 1, 1));
+            spawn.transform.GetChild(0).gameObject.Add<BoxCollider>();
+            spawn.transform.GetChild(0).gameObject.Add<Helper_HideInPlayMode>();
+
+            GameObject drop = new GameObject("SupplyDrop");
+            drop.transform.position = new Vector3(30, 20, 0);
+            drop.Add<Activatable_Spawner>().Set("m_Object", Prefab("HealthPickup"));
+            drop.Add<Activator_Timer>().Set("m_UseRandomTimer", true).Set("m_MinimumTime", 2.0f).Set("m_MaximumTime", 4.0f)
+                .Set("m_UseRandomCount", true).Set("m_MinimumCount", 1).Set("m_MaximumCount", 4);
+
+            GameObject door = new GameObject("HangarDoor");
+            Mesh(door, new Vector3(3, 3, 0.2f));
+            door.Add<Helper_Translator>().Set("m_StartLocation", new Vector3(-6, 1, 4)).Set("m_EndLocation", new Vector3(-6, 4, 4))
+                .Set("m_PosTransition", new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1))).Set("m_TransitionTime", 2.0f)
+                .Set("m_DeleteScriptWhenFinished", true);
+
+            GameObject backdrop = new GameObject("Backdrop");
+            backdrop.Add<ObjectAligner>().Set("m_ObjectToAlign", a_Camera).Set("m_Offset", new Vector3(0, 0, 60));
+            GameObject aim = new GameObject("AimPoint");
+            aim.transform.position = new Vector3(50, 5, 0);
+            aim.Add<Helper_TargetCreator>().Set("m_CreateTarget", true);
+            Host.EditorPass(aim);
+            GameObject buoy = new GameObject("Buoy");
+            buoy.transform.position = new Vector3(35, -1, 3);
+            buoy.Add<IslandShiftable>();
+            buoy.Add<Helper_TargetUpdater>().Set("m_Target", new GameObject("BuoyLight"));
+            Host.EditorPass(buoy);
+
+            new GameObject("DesignNotes").Add<DestroyMeAtRuntime>();
+            new GameObject("RuntimeDestroyer").Add<RuntimeDestroyer>();
+
+            GameObject hint = Canvas("HintCanvas");
+            Label(hint, "Hint", "Test flight: the scene's own plane");
+            hint.SetActive(false);
+            GameObject range = new GameObject("TestRange");
+            range.transform.position = new Vector3(5, 10, 0);
+            Box<BoxCollider>(range, new Vector3(1, 6, 6), true);
+            range.Add<Activatable_Toggle>().Set("m_Targets", new[] { hint });
+            range.Add<Activator_Trigger>().Set("m_GameObjects", new[] { a_Plane });
+
+            if (a_Endless) return;
+            GameObject exit = new GameObject("Exit");
+            exit.transform.position = new Vector3(95, 20, 0);
+            Box<BoxCollider>(exit, new Vector3(2, 60, 20), true);
+            exit.Add<Activatable_LevelSwitcher>().Set("m_LevelName", "Mainmenuy");
+            exit.Add<Activator_Trigger>().Set("m_Tags", new[] { "Player" });
         }
 
         static void InGameCanvas()

@@ -60,6 +60,7 @@ namespace Example
             GameObject stand = new GameObject("Stand");
             stand.Add<Helper_Bobber>().Set("m_HalfDistance", 0.2f).Set("m_CycleTime", 3.0f);
             stand.Add<Helper_Bobtator>().m_Angle = 20;
+            stand.Child("Flag", new Vector3(0, 1.5f, 0.5f)).Add<Helper_RotationStay>();
             GameObject spot = new GameObject("PlaneSpot");
             spot.transform.position = new Vector3(0, 0.5f, 0);
             spot.transform.rotation = Quaternion.Euler(0, 180, 0);

@@ -33,8 +33,22 @@ namespace Example
                 {
                     Particles(g, effect == "Spark" ? 0.3f : 1.0f);
                     g.Add<ParticleDestroyer>();
+                    if (effect != "BigExplosion") return;
+                    g.Add<Helper_AudioRandomiser>().Set("m_ClipsToRandomize", new[] { new AudioClip { name = "Boom1" }, new AudioClip { name = "Boom2" } });
+                    Activator_CameraShake shake = g.Add<Activator_CameraShake>();
+                    shake.m_Timer = 0.5f;
+                    shake.m_ShakeScale = 0.4f;
                 });
             }
+            AddPrefab("Debris", g =>
+            {
+                Mesh(g.Child("Chunk"), new Vector3(0.3f, 0.3f, 0.3f));
+                Body(g, true);
+                g.Add<CenterOfMassAdjust>().m_CenterOfMass = new Vector3(0, -0.1f, 0);
+                g.Add<InitialVelocity>().m_Velocity = new Vector3(0, 4, 0);
+                g.Add<Helper_ExplosionForce>().Set("m_Delay", 0.2f).Set("m_Force", 3.0f).Set("m_Direction", new Vector3(1, 1, 0));
+                g.Add<DelayedDestroyer>().Set("m_Delay", 2.0f);
+            });
 
             Weapons();
             Planes();
@@ -215,6 +229,40 @@ namespace Example
             return target;
         }
 
+        // A gate that the plane flies through: the lights switch, then the barrels go up.
+        static void Atoll(GameObject a_Root)
+        {
+            GameObject lights = a_Root.Child("Lights", new Vector3(-12, 1, 2));
+            Mesh(lights.Child("Lamp"), new Vector3(0.2f, 0.2f, 0.2f));
+            GameObject barrels = a_Root.Child("Barrels", new Vector3(-11, 0.5f, 0));
+            Mesh(barrels, Vector3.one);
+            GameObject gate = a_Root.Child("Gate", new Vector3(-12, 10, 0));
+            Box<BoxCollider>(gate, new Vector3(1, 6, 6), true);
+            Activatable_Toggle toggle = gate.Add<Activatable_Toggle>().Set("m_Targets", new[] { lights });
+            GameObject fuse = a_Root.Child("Fuse", new Vector3(-11, 0.5f, 0));
+            Activatable_Destroyer destroyer = fuse.Add<Activatable_Destroyer>().Set("m_Targets", new[] { barrels });
+            Activatable_Explosive explosive = fuse.Add<Activatable_Explosive>().Set("m_ExplosionParticle", Prefab("Explosion"))
+                .Set("m_LayerMask", (LayerMask)(-1)).Set("m_Delay", 0.0f).Set("m_Length", 0.3f).Set("m_Radius", 4.0f);
+            Activatable_Delay delay = fuse.Add<Activatable_Delay>().Set("m_Delay", 1.0f).Set("m_Targets", new Activatable[] { destroyer, explosive });
+            gate.Add<Activator_Trigger>().Set("m_DoOnce", true).Set("m_Tags", new[] { "Player" }).Set("m_Activatables", new Activatable[] { toggle, delay });
+            Mesh(a_Root.Child("Lighthouse", new Vector3(13, 1, 2)), new Vector3(0.5f, 2, 0.5f));
+            a_Root.Child("Beacon", new Vector3(13, 2.2f, 2)).Add<Rotate>();
+        }
+
+        // A turning radar dish, and a hangar whose doors a tripwire on the Default layer opens.
+        static void Fortress(GameObject a_Root, GameObject a_Radar)
+        {
+            GameObject dish = a_Radar.Child("Dish", new Vector3(0, 1, 0));
+            dish.Add<Helper_Rotator>().Set("m_RotationSpeed", 90.0f);
+            GameObject hangar = a_Root.Child("Hangar", new Vector3(14, 1, 2));
+            Animator animator = hangar.Add<Animator>();
+            GameObject tripwire = a_Root.Child("Tripwire", new Vector3(10, 10, 0));
+            Box<BoxCollider>(tripwire, new Vector3(1, 8, 6), true);
+            tripwire.Add<Activatable_Animation>().Set("m_AnimTarget", animator).Set("m_UseTrigger", true).Set("m_ActivateTriggerName", "Open")
+                .Set("m_DeactivateTriggerName", "Close").Set("m_UseBool", true).Set("m_ActivateBoolName", "Alarm").Set("m_DeactivateBoolName", "Alarm");
+            tripwire.Add<Activator_Trigger>().Set("m_UseLayerMask", true).Set("m_LayerMask", (LayerMask)1);
+        }
+
         static void Islands()
         {
             GameObject crate = AddPrefab("Crate", g =>
@@ -267,7 +315,10 @@ namespace Example
                     GameObject main = Target(root, fortress ? "Radar" : "Bunker", new Vector3(-6, 0.75f, 0), new Vector3(2, 1.5f, 2), eObjectiveType.Main, fortress ? 200 : 150, fortress ? 60 : 40);
                     ParticleSystem fire = Particles(main.Child("Fire", new Vector3(0, 1, 0)), 2);
                     main.GetComponent<Entity>().Set("m_DeathParticleOffset", new Vector3(0, 1, 0))
+                        .Set("m_DeathParticles", new[] { Prefab("Explosion"), Prefab("Debris") })
                         .Set("m_DamageParticles", new[] { new Entity.cDamageParticle { m_Particle = fire, m_ActivateAtHealth = 20 } });
+                    if (fortress) Fortress(root, main);
+                    else Atoll(root);
 
                     GameObject turret = Target(root, "Turret", new Vector3(6, 0.5f, 0), Vector3.one, eObjectiveType.Secondary, 50, 30);
                     Box<SphereCollider>(turret, new Vector3(25, 0, 0), true);

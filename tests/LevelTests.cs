@@ -12,7 +12,7 @@ namespace Tests
     public class LevelTests
     {
         /// <summary>A level loaded with the plane and fittings that the menu's Play hands on.</summary>
-        public static Play Level(string a_Scene, string a_Plane = null, string a_Gun = null, string a_Bomb = null, float a_Speed = 0, float a_Manu = 0)
+        public static Play Level(string a_Scene, string a_Plane = null, string a_Gun = null, string a_Bomb = null, float a_Speed = 0, float a_Manu = 0, int a_Seed = 1)
         {
             Engine.Fresh();
             GameController.m_PlayerShip = a_Plane;
@@ -20,7 +20,7 @@ namespace Tests
             GameController.m_PlayerBomb = a_Bomb;
             GameController.m_PlayerSpeed = a_Speed;
             GameController.m_PlayerManu = a_Manu;
-            Play play = Play.Again(a_Scene);
+            Play play = Play.Again(a_Scene, a_Seed);
             play.Do("wait 0.05");
             return play;
         }
@@ -34,7 +34,13 @@ namespace Tests
             Assert.True(a_Done());
         }
 
-        static int Count(string a_Name) { return Host.SceneObjects().Count(g => g.name == a_Name); }
+        public static int Count(string a_Name) { return Host.SceneObjects().Count(g => g.name == a_Name); }
+
+        /// <summary>The x of the N-th bunker from the left, less a_Lead: where a bomb dropped at the start height lands on it.</summary>
+        static float BunkerX(int a_N, float a_Lead)
+        {
+            return Host.SceneObjects().Where(g => g.name == "Bunker").Select(g => g.transform.position.x).OrderBy(x => x).ElementAt(a_N) - a_Lead;
+        }
 
         [Fact]
         public void TheChosenPlaneStartsAtTheSpawnWithItsFittings()
@@ -144,7 +150,8 @@ namespace Tests
         {
             Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
             Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker");
-            Until(play, () => Pivot.x >= 3.8f);
+            float first = BunkerX(0, 5.2f);
+            Until(play, () => Pivot.x >= first);
             play.Do("key LeftControl", "wait 0.85");
             Assert.Equal(3, Count("Bomb(Clone)"));
             Assert.True(Play.Active("InGameCanvas/HUD/BombReload"));
@@ -164,7 +171,8 @@ namespace Tests
         {
             Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
             Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker#1");
-            Until(play, () => Pivot.x >= 7.0f);
+            float first = BunkerX(0, 2.0f), second = BunkerX(1, 5.2f);
+            Until(play, () => Pivot.x >= first);
             play.Do("key LeftControl");
             Until(play, () => Plane.transform.localScale.x > 1.2f);
             Until(play, () => Plane.GetComponent<FlashAndGrowNotJustForTheShow>() == null);
@@ -179,7 +187,7 @@ namespace Tests
             Until(play, () => Count("Health") == 1);
             Assert.True(Plane.Health > hurt);
 
-            Until(play, () => Pivot.x >= 46);
+            Until(play, () => Pivot.x >= second);
             play.Do("key LeftControl", "wait 2");
             Assert.True(Play.Find<Entity>("Atoll(Clone)/Bunker") == bunker);
             Assert.Equal(1, GameController.ObjectivesRemaining);
@@ -203,7 +211,7 @@ namespace Tests
             Assert.Equal(Plane.Health * 2, Play.Find<RectTransform>("InGameCanvas/HUD/HealthBar").sizeDelta.x, 1);
 
             play.Do("call UI_InGame.OnValueChanged 1");
-            Until(play, () => Pivot.x > 46);
+            Until(play, () => Pivot.x > turret.transform.position.x + 25);
             Assert.Null(turret.Get("m_Target"));
         }
 
@@ -248,9 +256,10 @@ namespace Tests
         {
             Play play = Play.Start();
             play.Do("wait 3", "key Space", "key Space", "key Space", "wait 0.1");
-            Until(play, () => Pivot.x >= 3.8f);
+            float first = BunkerX(0, 5.2f), second = BunkerX(1, 5.2f);
+            Until(play, () => Pivot.x >= first);
             play.Do("key LeftControl");
-            Until(play, () => Pivot.x >= 46);
+            Until(play, () => Pivot.x >= second);
             Assert.Equal(((int)GameController.Instance.Score).ToString("D6"), Play.Find<Text>("InGameCanvas/HUD/Score").text);
             Assert.Equal(1, GameController.ObjectivesRemaining);
             play.Do("key LeftControl", "wait 2.5");

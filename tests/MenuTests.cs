@@ -33,7 +33,7 @@ namespace Tests
             Assert.Contains("MenuCanvas/PlaneCanvas/PlaneType: Bomber", screen);
             Assert.Contains("PlaneLocked/PriceDesc: Required Before Purchase:", screen);
             Assert.Contains("PlaneLocked/Price: 750", screen);
-            Assert.Equal("Stuka(Clone)", Play.Find("Stand").transform.GetChild(0).name);
+            Assert.NotNull(Play.Find("Stand/Stuka(Clone)"));
 
             screen = play.Do("call UI_PlaneSwitcher.AddMoney 1000", "key A", "call UI_PlaneSwitcher.PreviousPlane", "screen");
             Assert.Contains("PlaneName: A10 Warthog", screen);

@@ -19,10 +19,10 @@ namespace Tests
         }
 
         /// <summary>Another run over the same data folder.</summary>
-        public static Play Again(string a_Scene = null)
+        public static Play Again(string a_Scene = null, int a_Seed = 1)
         {
             Play play = new Play();
-            play.m_Commands = Program.Start(Engine.Data, a_Scene, play.m_Out, 1);
+            play.m_Commands = Program.Start(Engine.Data, a_Scene, play.m_Out, a_Seed);
             return play;
         }
 

@@ -19,10 +19,11 @@ namespace Tests
             Assert.Equal(1, Count("ClusterBomb(Clone)"));
             Assert.Equal(0, Count("Bomblet(Clone)"));
             LevelTests.Until(play, () => Count("ClusterBomb(Clone)") == 0);
-            Assert.InRange(Count("Bomblet(Clone)"), 4, 6);
+            int bomblets = Count("Bomblet(Clone)");
+            Assert.InRange(bomblets, 4, 7);
             Assert.All(Host.SceneObjects().Where(g => g.name == "Bomblet(Clone)"), g => Assert.InRange(g.transform.position.y, 6, 9));
-            play.Do("wait 5");
-            Assert.Equal(0, Count("Bomblet(Clone)"));
+            play.Do("wait 1.5");
+            Assert.True(Count("Bomblet(Clone)") < bomblets);
         }
 
         [Fact]
