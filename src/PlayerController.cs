@@ -401,10 +401,12 @@ public class PlayerController : Entity
 
     public void RotateUp()
     {
+        m_TargetRotation -= Time.deltaTime * m_RotationSpeed;
     }
 
     public void RotateDown()
     {
+        m_TargetRotation += Time.deltaTime * m_RotationSpeed;
     }
 
     public void SetTargetRotation( float a_Rotation )

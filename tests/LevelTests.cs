@@ -311,5 +311,24 @@ namespace Tests
             Assert.Contains("scene: Mainmenuy", output);
             Assert.Equal(1, Time.timeScale);
         }
+
+        [Fact]
+        public void TheRotateButtonsTurnThePlaneWhileHeld()
+        {
+            Play play = Level("WaterIsland", "Spitfire");
+            play.Do("call UI_InGame.RotateUpDown", "wait 0.25", "call UI_InGame.RotateUpUp", "wait 0.3");
+            float up = (float)Plane.Get("m_CurrentRotation");
+            Assert.InRange(up, 40, 55);
+            Assert.True(Plane.Velocity.y > 0);
+            play.Do("wait 0.3");
+            Assert.Equal(up, (float)Plane.Get("m_CurrentRotation"));
+
+            play.Do("call UI_InGame.RotateDownDown", "wait 0.5", "call UI_InGame.RotateDownUp", "wait 0.5");
+            float down = (float)Plane.Get("m_CurrentRotation");
+            Assert.InRange(down, 310, 350);
+            Assert.True(Plane.Velocity.y < 0);
+            play.Do("wait 0.3");
+            Assert.Equal(down, (float)Plane.Get("m_CurrentRotation"));
+        }
     }
 }
