@@ -187,8 +187,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -283,7 +281,7 @@ namespace UnityEngine
             {
                 if (c.Contains(a_Origin)) continue;
                 float t = c.RayEntry(a_Origin, direction);
-                if (t >= 0 && t <= a_MaxDistance) hits.Add(new RaycastHit { collider = c, distance = t, point = a_Origin + direction * t });
+                if (t >= 0 && t <= a_MaxDistance) hits.Add(new RaycastHit { collider = c });
             }
             return hits.ToArray();
         }

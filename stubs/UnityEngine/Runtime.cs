@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
     }
 
-    public enum KeyCode { None, A, D, K, S, W, Space, Escape, LeftControl }
+    public enum KeyCode { A, D, K, S, W, Space, Escape, LeftControl }
 
     public static class Input
     {

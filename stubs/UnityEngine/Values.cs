@@ -299,7 +299,6 @@ namespace UnityEngine
     {
         int m_Mask;
 
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
         public static implicit operator int(LayerMask a_Mask) { return a_Mask.m_Mask; }
         public static implicit operator LayerMask(int a_Mask) { return new LayerMask { m_Mask = a_Mask }; }
         public static int NameToLayer(string a_Name) { return Host.LayerOf(a_Name); }
