@@ -6,7 +6,7 @@ namespace Example
 {
     public static partial class Game
     {
-        public const int BombletLayer = 9;
+        public const int MunitionLayer = 9;
 
         public static readonly string[] Icons =
         {
@@ -24,8 +24,8 @@ namespace Example
             Art("MusicOn");
             Art("MusicOff");
             Art("Selected");
-            Host.SetLayer(BombletLayer, "Bomblets");
-            Host.IgnoreLayerCollision(BombletLayer, BombletLayer);
+            Host.SetLayer(MunitionLayer, "Munitions");
+            Host.IgnoreLayerCollision(MunitionLayer, MunitionLayer);
 
             foreach (string effect in new[] { "Explosion", "Splash", "Spark", "BigExplosion", "MenuExplosion" })
             {
@@ -62,6 +62,7 @@ namespace Example
                 AddPrefab(plane, root =>
                 {
                     root.tag = "Player";
+                    root.transform.rotation = Quaternion.Euler(0, 180, 0);
                     Body(root, false);
                     Box<BoxCollider>(root, new Vector3(2, 0.5f, 1));
                     root.Add<AudioSource>();
@@ -129,12 +130,13 @@ namespace Example
             });
             GameObject rocket = AddPrefab("Rocket", g =>
             {
+                g.layer = MunitionLayer;
                 Body(g, false);
                 Box<BoxCollider>(g, new Vector3(0.2f, 0.2f, 0.6f));
                 Box<SphereCollider>(g, new Vector3(10, 0, 0), true);
                 g.Add<MeshRenderer>();
                 g.Add<Projectile>().Set("m_Velocity", 8.0f).Set("m_UseVelocityAsMotor", true).Set("m_MotorVelocity", 1500.0f)
-                    .Set("m_AcceptedTags", new[] { "Enemy" }).Set("m_RotationSpeed", 4.0f).Set("m_InstantDamage", 20.0f)
+                    .Set("m_AcceptedTags", new[] { "Enemy" }).Set("m_RotationSpeed", 10.0f).Set("m_InstantDamage", 20.0f)
                     .Set("m_UseExplosion", true).Set("m_ExplosionRadius", 5.0f).Set("m_CollisionParticle", Prefab("Explosion"))
                     .Set("m_TimeOutParticle", Prefab("Explosion"));
                 g.Add<DelayedDestroyer>().Set("m_Delay", 4.0f);
@@ -174,7 +176,7 @@ namespace Example
                 g.Add<DelayedDestroyer>().Set("m_Delay", 3.5f);
             });
             GameObject bomblet = BombPrefab<Bomb>("Bomblet", 3, 25, Prefab("Explosion"));
-            bomblet.layer = BombletLayer;
+            bomblet.layer = MunitionLayer;
             GameObject bomb = BombPrefab<Bomb>("Bomb", 6, 60, Prefab("BigExplosion"));
             GameObject cluster = BombPrefab<ClusterBomb>("ClusterBomb", 4, 40, Prefab("BigExplosion"));
             cluster.GetComponent<ClusterBomb>().Set("m_Clusterlet", bomblet).Set("m_Mode", ClusterBomb.eDetectionMode.DistanceFromGround)

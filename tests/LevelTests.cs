@@ -143,6 +143,9 @@ namespace Tests
             play.Do("wait 1");
             Assert.Equal(2, Count("Rocket(Clone)"));
             Assert.Equal(string.Empty, Play.Find<Text>("InGameCanvas/HUD/Ammo").text);
+            Projectile rocket = Play.Find<Projectile>("Rocket(Clone)");
+            Until(play, () => rocket.Get("m_CurrentlyTracking") != null);
+            Until(play, () => Count("Explosion(Clone)") > 0);
         }
 
         [Fact]

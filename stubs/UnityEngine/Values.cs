@@ -310,7 +310,8 @@ namespace UnityEngine
         internal static System.Random s_Random = new System.Random(0);
 
         public static int Range(int a_Min, int a_Max) { return a_Min >= a_Max ? a_Min : s_Random.Next(a_Min, a_Max); }
-        public static float Range(float a_Min, float a_Max) { return a_Min + (float)s_Random.NextDouble() * (a_Max - a_Min); }
+        // Both ends included, as in Unity.
+        public static float Range(float a_Min, float a_Max) { return a_Min + (float)(s_Random.Next(0, 0x1000001) / (double)0x1000000) * (a_Max - a_Min); }
 
         public static Vector2 insideUnitCircle
         {
