@@ -42,7 +42,7 @@ namespace Tests
 
             play = LevelTests.Level("EndlessIsland", a_Seed: 3);
             Animator hangar = Play.Find<Animator>("Fortress(Clone)/Hangar");
-            LevelTests.Until(play, () => hangar.m_Triggers.Count > 0);
+            play.Until(() => hangar.m_Triggers.Count > 0);
             Assert.Equal("Open", hangar.m_Triggers[0]);
             Assert.True(hangar.m_Bools["Alarm"]);
             play.Do("wait 1");
@@ -51,7 +51,7 @@ namespace Tests
             play = LevelTests.Level("WaterIsland", "Spitfire");
             Assert.False(Play.Active("HintCanvas"));
             play.Do("call UI_InGame.OnValueChanged 1");
-            LevelTests.Until(play, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Mainmenuy");
+            play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Mainmenuy");
         }
 
         [Fact]
@@ -99,9 +99,9 @@ namespace Tests
 
             float radar = Play.Find("Fortress(Clone)/Radar").transform.position.x - 5.2f;
             Play.Find<Entity>("Fortress(Clone)/Radar").Set("m_StartingHealth", 1.0f).ResetHealth();
-            LevelTests.Until(play, () => LevelTests.Pivot.x >= radar);
+            play.Until(() => LevelTests.Pivot.x >= radar);
             play.Do("key LeftControl");
-            LevelTests.Until(play, () => Count("Debris(Clone)") == 1);
+            play.Until(() => Count("Debris(Clone)") == 1);
             Rigidbody debris = Play.Find<Rigidbody>("Debris(Clone)");
             play.Do("wait 0.05");
             Assert.Equal(new Vector3(0, -0.1f, 0), debris.centerOfMass);

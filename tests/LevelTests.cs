@@ -28,12 +28,6 @@ namespace Tests
         public static PlayerController Plane { get { return GameController.m_PlayerController; } }
         public static Vector3 Pivot { get { return Plane.Pivot.transform.position; } }
 
-        public static void Until(Play a_Play, Func<bool> a_Done)
-        {
-            for (int i = 0; i < 1200 && !a_Done(); i++) a_Play.Do("wait 0.0167");
-            Assert.True(a_Done());
-        }
-
         public static int Count(string a_Name) { return Host.SceneObjects().Count(g => g.name == a_Name); }
 
         /// <summary>The x of the N-th bunker from the left, less a_Lead: where a bomb dropped at the start height lands on it.</summary>
@@ -144,8 +138,8 @@ namespace Tests
             Assert.Equal(2, Count("Rocket(Clone)"));
             Assert.Equal(string.Empty, Play.Find<Text>("InGameCanvas/HUD/Ammo").text);
             Projectile rocket = Play.Find<Projectile>("Rocket(Clone)");
-            Until(play, () => rocket.Get("m_CurrentlyTracking") != null);
-            Until(play, () => Count("Explosion(Clone)") > 0);
+            play.Until(() => rocket.Get("m_CurrentlyTracking") != null);
+            play.Until(() => Count("Explosion(Clone)") > 0);
         }
 
         [Fact]
@@ -154,7 +148,7 @@ namespace Tests
             Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
             Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker");
             float first = BunkerX(0, 5.2f);
-            Until(play, () => Pivot.x >= first);
+            play.Until(() => Pivot.x >= first);
             play.Do("key LeftControl", "wait 0.85");
             Assert.Equal(3, Count("Bomb(Clone)"));
             Assert.True(Play.Active("InGameCanvas/HUD/BombReload"));
@@ -175,22 +169,22 @@ namespace Tests
             Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
             Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker#1");
             float first = BunkerX(0, 2.0f), second = BunkerX(1, 5.2f);
-            Until(play, () => Pivot.x >= first);
+            play.Until(() => Pivot.x >= first);
             play.Do("key LeftControl");
-            Until(play, () => Plane.transform.localScale.x > 1.2f);
-            Until(play, () => Plane.GetComponent<FlashAndGrowNotJustForTheShow>() == null);
+            play.Until(() => Plane.transform.localScale.x > 1.2f);
+            play.Until(() => Plane.GetComponent<FlashAndGrowNotJustForTheShow>() == null);
             Assert.Equal(Vector3.one, Plane.transform.localScale);
             play.Do("wait 1.5");
             Assert.InRange(bunker.Health, 1, 20);
             Assert.True(bunker.transform.GetChild(0).gameObject.activeSelf);
 
-            Until(play, () => Pivot.x > 20);
+            play.Until(() => Pivot.x > 20);
             Assert.True(Plane.Health <= 90);
             float hurt = Plane.Health;
-            Until(play, () => Count("Health") == 1);
+            play.Until(() => Count("Health") == 1);
             Assert.True(Plane.Health > hurt);
 
-            Until(play, () => Pivot.x >= second);
+            play.Until(() => Pivot.x >= second);
             play.Do("key LeftControl", "wait 2");
             Assert.True(Play.Find<Entity>("Atoll(Clone)/Bunker") == bunker);
             Assert.Equal(1, GameController.ObjectivesRemaining);
@@ -214,7 +208,7 @@ namespace Tests
             Assert.Equal(Plane.Health * 2, Play.Find<RectTransform>("InGameCanvas/HUD/HealthBar").sizeDelta.x, 1);
 
             play.Do("call UI_InGame.OnValueChanged 1");
-            Until(play, () => Pivot.x > turret.transform.position.x + 25);
+            play.Until(() => Pivot.x > turret.transform.position.x + 25);
             Assert.Null(turret.Get("m_Target"));
         }
 
@@ -242,7 +236,7 @@ namespace Tests
             Transform cloud = Play.Find("Cloud").transform;
             ParticleSystem smoke = Play.Find<ParticleSystem>("Ship/Funnel");
             play.Do("call UI_InGame.OnValueChanged 1");
-            Until(play, () => Pivot.x > 99);
+            play.Until(() => Pivot.x > 99);
             float x = Pivot.x;
             play.Do("wait 0.1");
             Assert.True(first == null);
@@ -260,9 +254,9 @@ namespace Tests
             Play play = Play.Start();
             play.Do("wait 3", "key Space", "key Space", "key Space", "wait 0.1");
             float first = BunkerX(0, 5.2f), second = BunkerX(1, 5.2f);
-            Until(play, () => Pivot.x >= first);
+            play.Until(() => Pivot.x >= first);
             play.Do("key LeftControl");
-            Until(play, () => Pivot.x >= second);
+            play.Until(() => Pivot.x >= second);
             Assert.Equal(((int)GameController.Instance.Score).ToString("D6"), Play.Find<Text>("InGameCanvas/HUD/Score").text);
             Assert.Equal(1, GameController.ObjectivesRemaining);
             play.Do("key LeftControl", "wait 2.5");

@@ -34,6 +34,13 @@ namespace Tests
             return m_Out.ToString().Substring(start);
         }
 
+        /// <summary>Runs frames until a_Done holds, for 20 seconds at most.</summary>
+        public void Until(System.Func<bool> a_Done)
+        {
+            for (int i = 0; i < 1200 && !a_Done(); i++) Do("wait 0.0167");
+            Xunit.Assert.True(a_Done());
+        }
+
         public static GameObject Find(string a_Path) { return Commands.Find(a_Path).First(); }
         public static T Find<T>(string a_Path) { return Find(a_Path).GetComponent<T>(); }
         public static bool Active(string a_Path) { return Host.SceneObjects().Any(g => Commands.PathOf(g) == a_Path && g.activeInHierarchy); }

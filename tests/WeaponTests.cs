@@ -18,7 +18,7 @@ namespace Tests
             play.Do("key LeftControl", "wait 0.2");
             Assert.Equal(1, Count("ClusterBomb(Clone)"));
             Assert.Equal(0, Count("Bomblet(Clone)"));
-            LevelTests.Until(play, () => Count("ClusterBomb(Clone)") == 0);
+            play.Until(() => Count("ClusterBomb(Clone)") == 0);
             int bomblets = Count("Bomblet(Clone)");
             Assert.InRange(bomblets, 4, 7);
             Assert.All(Host.SceneObjects().Where(g => g.name == "Bomblet(Clone)"), g => Assert.InRange(g.transform.position.y, 6, 9));
@@ -30,10 +30,10 @@ namespace Tests
         public void ATorpedoRunsOnceItIsInTheWater()
         {
             Play play = LevelTests.Level("WaterIsland", "Stuka", null, "TorpedoDoor");
-            LevelTests.Until(play, () => LevelTests.Pivot.x >= 29);
+            play.Until(() => LevelTests.Pivot.x >= 29);
             play.Do("key LeftControl");
             Torpedo torpedo = Play.Find<Torpedo>("Torpedo(Clone)");
-            LevelTests.Until(play, () => (bool)torpedo.Get("m_InWater"));
+            play.Until(() => (bool)torpedo.Get("m_InWater"));
             Assert.Equal(1, Count("Splash(Clone)"));
             Assert.False(torpedo.GetComponent<AudioSource>().enabled);
             float speed = torpedo.MyRigidbody.velocity.x;
@@ -48,7 +48,7 @@ namespace Tests
             Play play = LevelTests.Level("WaterIsland", "Stuka", null, "NukeDoor");
             Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker#1");
             play.Do("key LeftControl");
-            LevelTests.Until(play, () => Count("NukeBlast(Clone)") == 1);
+            play.Until(() => Count("NukeBlast(Clone)") == 1);
             NuclearDamageController blast = Play.Find<NuclearDamageController>("NukeBlast(Clone)");
             Assert.Equal(2, blast.GetComponentsInChildren<RadialMesh>().Length);
             play.Do("wait 0.2");
