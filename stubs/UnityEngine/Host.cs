@@ -75,7 +75,6 @@ namespace UnityEngine
         public static void RegisterResource(string a_Path, Object a_Asset) { s_Resources[a_Path] = a_Asset; }
         internal static int LayerOf(string a_Name) { return s_Layers.TryGetValue(a_Name, out int layer) ? layer : -1; }
         internal static Object LoadResource(string a_Path) { return s_Resources.TryGetValue(a_Path, out Object o) ? o : null; }
-        internal static int SceneCount { get { return s_Scenes.Count; } }
         internal static int SceneIndex(string a_Name) { return s_Scenes.FindIndex(s => s.name == a_Name); }
 
         /// <summary>Builds a prefab off the scene: it gets no messages and no Find sees it.</summary>
