@@ -127,7 +127,6 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    [RequireComponent(typeof(RectTransform))]
     public class Graphic : Behaviour
     {
         public Color color = Color.white;

@@ -112,11 +112,7 @@ namespace UnityEngine
             {
                 if (!req.m_Type.IsAbstract && GetComponent(req.m_Type) == null) AddComponent(req.m_Type);
             }
-            if (a_Type == typeof(RectTransform) || a_Type == typeof(Transform))
-            {
-                if (a_Type == typeof(RectTransform) && !(m_Transform is RectTransform)) m_Transform = m_Transform.ToRect();
-                return m_Transform;
-            }
+            if (typeof(Transform).IsAssignableFrom(a_Type)) return m_Transform;
             Component component = (Component)System.Activator.CreateInstance(a_Type, true);
             component.m_GameObject = this;
             m_Components.Add(component);
@@ -210,21 +206,6 @@ namespace UnityEngine
         internal Vector3 m_LocalPosition;
         internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Vector3 m_LocalScale = Vector3.one;
-
-        internal Transform ToRect()
-        {
-            RectTransform rect = new RectTransform();
-            rect.m_GameObject = m_GameObject;
-            rect.m_Parent = m_Parent;
-            rect.m_Children = m_Children;
-            rect.m_LocalPosition = m_LocalPosition;
-            rect.m_LocalRotation = m_LocalRotation;
-            rect.m_LocalScale = m_LocalScale;
-            foreach (Transform child in m_Children) child.m_Parent = rect;
-            if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = rect;
-            m_GameObject.m_Components[m_GameObject.m_Components.IndexOf(this)] = rect;
-            return rect;
-        }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
