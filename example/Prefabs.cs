@@ -136,7 +136,7 @@ namespace Example
                 Box<SphereCollider>(g, new Vector3(10, 0, 0), true);
                 g.Add<MeshRenderer>();
                 g.Add<Projectile>().Set("m_Velocity", 8.0f).Set("m_UseVelocityAsMotor", true).Set("m_MotorVelocity", 1500.0f)
-                    .Set("m_AcceptedTags", new[] { "Enemy" }).Set("m_RotationSpeed", 10.0f).Set("m_InstantDamage", 20.0f)
+                    .Set("m_AcceptedTags", new[] { "Enemy" }).Set("m_RotationSpeed", 500.0f).Set("m_InstantDamage", 20.0f)
                     .Set("m_UseExplosion", true).Set("m_ExplosionRadius", 5.0f).Set("m_CollisionParticle", Prefab("Explosion"))
                     .Set("m_TimeOutParticle", Prefab("Explosion"));
                 g.Add<DelayedDestroyer>().Set("m_Delay", 4.0f);

@@ -91,7 +91,6 @@ public class Actor : MonoBehaviour
 	protected void MarkActorForRemoval()
 	{
 		m_IsRemovable = true;
-		OnShutdown();
 		Destroy(gameObject);
 	}
 

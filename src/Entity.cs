@@ -107,6 +107,9 @@ public class Entity : Actor
 
     protected virtual void OnDeath()
     {
+        if (m_TriggeredDeath)
+            return;
+
         GameController controller = FindObjectOfType<GameController>();
 
         if (controller != null)
@@ -114,9 +117,6 @@ public class Entity : Actor
             controller.KilledEntity(m_ObjectiveType);
             controller.AddScore(m_Points);
         }
-
-        if (m_TriggeredDeath)
-            return;
 
         if (m_DeathParticles != null)
         {

@@ -70,7 +70,7 @@ public class GunBarrel : MonoBehaviour
 			// Progress is 1 minus remaining over total: with m_RecoilTime 0.3 and 0.24 left it is
 			// 0.2, the curve peak, so the barrel sits at full distance. On the last frame the
 			// timer is clamped to 0, giving progress 1, curve 0 and the start position.
-			transform.localPosition = m_InitialPosition + (transform.TransformDirection(m_Direction) * m_RecoilDistance * m_RecoilPos.Evaluate(1 - (m_RecoilTimer / m_RecoilTime)));
+			transform.localPosition = m_InitialPosition + (transform.localRotation * m_Direction * m_RecoilDistance * m_RecoilPos.Evaluate(1 - (m_RecoilTimer / m_RecoilTime)));
 		}
 	}
 

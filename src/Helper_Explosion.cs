@@ -45,7 +45,7 @@ public class Helper_Explosion : MonoBehaviour
 	private LayerMask m_LayerMask;
 
 	/// <summary>
-	/// Set by the first Explode call; it gates both the damage and the particle.
+	/// Set by the first Explode call; it gates the damage, the particle and a zero-length blast.
 	/// </summary>
 	private bool m_HasCreatedParticle;
 
@@ -60,7 +60,8 @@ public class Helper_Explosion : MonoBehaviour
 
 			// instant explosions for length of 0
 			if (m_Length == 0) {
-				Explode ();
+				if (!m_HasCreatedParticle)
+					Explode ();
 				if (m_DestroySelf)
 					Destroy (gameObject);
 			}

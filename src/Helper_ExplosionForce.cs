@@ -50,8 +50,8 @@ public class Helper_ExplosionForce : MonoBehaviour
 
     private void Explode()
     {
-        // m_Offset is passed as the world-space point where the force is applied.
-        m_Rigidbody.AddForceAtPosition(m_Direction * m_Force, m_Offset, m_ForceMode);
+        // The force is applied at the object's position moved by m_Offset.
+        m_Rigidbody.AddForceAtPosition(m_Direction * m_Force, transform.position + m_Offset, m_ForceMode);
 
         // Only this component is removed; the Rigidbody and the object remain.
         Destroy(this);

@@ -150,7 +150,7 @@ public class IslandController : MonoBehaviour
 		} else if(GameController.m_PlayerController != null)
 		{
 			// Otherwise we are in play mode, so create and destroy the island
-			if(GameController.m_PlayerController.Pivot.transform.position.x > m_ShiftDistance)
+			if(m_Level.Count > 0 && GameController.m_PlayerController.Pivot.transform.position.x > m_ShiftDistance)
 			{
 				// Get the width of the first island (which will be our amount to shift)
 				float shift = m_Level[0].GetTotalWidth();
@@ -234,11 +234,11 @@ public class IslandController : MonoBehaviour
 		// After removal, the next island on the left becomes index 0 for the next shift.
 		m_Level.RemoveAt(0);
 
-		// Update the next island location
-		m_NextFreeLocation -= a_Offset;
-
 		// Create the new island
 		SpawnNextIsland();
+
+		// Update the next island location
+		m_NextFreeLocation -= a_Offset;
 	}
 	
 	//////////////////////////////////////////////////////
@@ -268,6 +268,9 @@ public class IslandController : MonoBehaviour
 	{
 		// Create an island
 		cIsland isle = GetRandomIsland();
+		// With every weight at zero there is nothing to pick, and no island is spawned.
+		if(isle == null)
+			return;
 		// Spawned at the origin with the prefab's rotation, so y and z stay 0 and only x is set
 		// afterward.
 		GameObject newIsland = (GameObject)GameObject.Instantiate(isle.m_Island, Vector3.zero, isle.m_Island.transform.rotation);

@@ -39,7 +39,7 @@ public class IslandItemRandomizer : MonoBehaviour
 
             cItem winner = this.GetRandomItem();
 
-            if (winner.m_Item != null)
+            if (winner != null && winner.m_Item != null)
             {
                 var clone = Instantiate(winner.m_Item, transform.position, transform.rotation) as GameObject;
                 clone.transform.parent = transform.parent;

@@ -167,6 +167,8 @@ public class PlayerController : Entity
 
     public void UpdateSettings()
     {
+        // The weapons OnCreate listed are found again below, so the list starts afresh.
+        m_Weapons.Clear();
         var gun = GetComponentsInChildren< Gun >();
 
         foreach ( var i in gun )

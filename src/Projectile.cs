@@ -94,7 +94,7 @@ public class Projectile : MonoBehaviour
             //Rotate towards enemy
             if(m_CurrentlyTracking != null)
             {
-                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(m_CurrentlyTracking.transform.position - transform.position), m_RotationSpeed);
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(m_CurrentlyTracking.transform.position - transform.position), m_RotationSpeed * Time.fixedDeltaTime);
             }
 
             m_Rigidbody.AddForce(transform.forward * (m_MotorVelocity * Time.fixedDeltaTime), ForceMode.Force);

@@ -68,7 +68,7 @@ public class RadialMesh : MonoBehaviour {
                 normals[i + m_Resolution] = Vector3.forward;
                 uvs[i + m_Resolution] = new Vector2((Mathf.Sin(segmentAngle) * (1.0f - m_UVWidth) + 1.0f) / 2.0f, (Mathf.Cos(segmentAngle) * (1.0f - m_UVWidth) + 1.0f) / 2.0f);
 
-                break;
+                continue;
             }
 
             vertices[i] = new Vector3(Mathf.Sin(segmentAngle) * (m_MinDistance + difference), Mathf.Cos(segmentAngle) * (m_MinDistance + difference), 0.0f);
@@ -80,6 +80,7 @@ public class RadialMesh : MonoBehaviour {
             uvs[i + m_Resolution] = new Vector2((Mathf.Sin(segmentAngle) * (1.0f - m_UVWidth) + 1.0f) / 2.0f, (Mathf.Cos(segmentAngle) * (1.0f - m_UVWidth) + 1.0f) / 2.0f);
         }
 
+        m_Mesh.Clear();
         m_Mesh.vertices = vertices;
         m_Mesh.normals = normals;
         m_Mesh.uv = uvs;
@@ -99,6 +100,11 @@ public class RadialMesh : MonoBehaviour {
             if (triangles[t + 4] >= m_Resolution * 2.0f) {
                 triangles[t + 4] = (m_Resolution - 1);
                 triangles[t + 5] = 0;
+
+                // Only a full ring is closed; a partial one ends at its last vertex.
+                if (m_Percentage < 100.0f) {
+                    triangles[t + 1] = triangles[t + 3] = triangles[t + 5] = j;
+                }
             }
 
             j++;

@@ -93,6 +93,9 @@ public class Turret : MonoBehaviour {
                 weapon.Shoot();
             }
         } else {
+            // Targets destroyed inside the trigger send no exit, so they are dropped here.
+            m_Targets.RemoveAll(a_Entity => a_Entity == null);
+
             if (m_Targets.Count > 0) {
                 m_Target = m_Targets[0];
             }

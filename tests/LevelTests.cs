@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -62,6 +63,7 @@ namespace Tests
 
             Level("WaterIsland");
             Assert.Equal("Plane", Plane.name);
+            Assert.Single((System.Collections.IEnumerable)Plane.Get("m_Weapons"));
             Assert.Empty(Plane.GetComponentsInChildren<PlaneWheel>());
             Assert.Same(Plane.gameObject, UnityEngine.Object.FindObjectOfType<CameraController>().m_FollowTarget);
         }
@@ -124,7 +126,8 @@ namespace Tests
             GunBarrel top = cannon.GetComponentsInChildren<GunBarrel>()[0];
             Vector3 rest = top.transform.localPosition;
             play.Do("hold Space 0.05");
-            Assert.NotEqual(rest, top.transform.localPosition);
+            Vector3 kick = top.transform.localPosition - rest;
+            Assert.True(kick.z < -0.01f && Mathf.Abs(kick.x) < 1e-4f && Mathf.Abs(kick.y) < 1e-4f);
             play.Do("hold Space 0.6");
             Assert.Equal(9, cannon.ClipAmmo);
             Assert.Equal(1, cannon.Get("m_NextBarrel"));
@@ -139,7 +142,19 @@ namespace Tests
             Assert.Equal(string.Empty, Play.Find<Text>("InGameCanvas/HUD/Ammo").text);
             Projectile rocket = Play.Find<Projectile>("Rocket(Clone)");
             play.Until(() => rocket.Get("m_CurrentlyTracking") != null);
-            play.Until(() => Count("Explosion(Clone)") > 0);
+            Quaternion last = rocket.transform.rotation;
+            float turn = 0;
+            play.Until(() =>
+            {
+                if (rocket != null)
+                {
+                    turn = Math.Max(turn, Quaternion.Angle(last, rocket.transform.rotation));
+                    last = rocket.transform.rotation;
+                }
+                return Count("Explosion(Clone)") > 0;
+            });
+            // The rocket turns toward its target at 500 degrees a second, 10 a physics step.
+            Assert.InRange(turn, 1, 10.01f);
         }
 
         [Fact]
@@ -241,11 +256,26 @@ namespace Tests
             play.Do("wait 0.1");
             Assert.True(first == null);
             Assert.Equal(6, level.Count);
+            Assert.InRange(level[5].transform.position.x + level[5].m_Neg - (level[4].transform.position.x + level[4].m_Pos), 10, 30);
             Assert.InRange(Pivot.x, x - width, x - width + 3);
             Assert.Equal(60 - width, cloud.position.x, 2);
             ParticleSystem.Particle[] particles = new ParticleSystem.Particle[2];
             smoke.GetParticles(particles);
             Assert.Equal(120 - width, particles[0].position.x, 2);
+
+            // With every weight at zero nothing is picked, and the randomizer still goes.
+            Engine.Fresh();
+            IslandItemRandomizer randomizer = null;
+            Engine.Scene(() =>
+            {
+                GameObject palm = new GameObject("Palm");
+                randomizer = new GameObject("Props").Add<IslandItemRandomizer>();
+                randomizer.m_Items = new List<IslandItemRandomizer.cItem> { new IslandItemRandomizer.cItem { m_Item = palm, m_Chance = 0 } };
+                new GameObject("Islands").Add<IslandController>().m_Islands = new List<IslandController.cIsland> { new IslandController.cIsland { m_Island = palm, m_Chance = 0 } };
+            });
+            Engine.Run(0.1f);
+            Assert.Empty(Host.Errors);
+            Assert.True(randomizer == null);
         }
 
         [Fact]

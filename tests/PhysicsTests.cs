@@ -46,6 +46,18 @@ namespace Tests
             Assert.InRange(200 - near.Health, 80, 99);
             Assert.InRange(200 - far.Health, 5, 25);
             Assert.Equal(200, outside.Health);
+
+            // A blast of no length that stays in the scene pushes once, not every frame.
+            Engine.Fresh();
+            Rigidbody crate = null;
+            Engine.Scene(() =>
+            {
+                new GameObject("Blast").Add<Helper_Explosion>().Set("m_Delay", 0.0f).Set("m_DestroySelf", false).Set("m_Force", 10.0f).Set("m_LayerMask", (LayerMask)(-1));
+                crate = Box("Crate", new Vector3(2, 0, 0), Vector3.one).Add<Rigidbody>();
+                crate.useGravity = false;
+            });
+            Engine.Run(0.5f);
+            Assert.Equal(0.1f, crate.velocity.magnitude, 3);
         }
 
         [Fact]
@@ -53,7 +65,7 @@ namespace Tests
         {
             Engine.Fresh();
             Turret turret = null;
-            Entity plane = null;
+            Entity plane = null, wingman = null;
             Engine.Scene(() =>
             {
                 GameObject tower = new GameObject("Turret");
@@ -62,10 +74,14 @@ namespace Tests
                 range.radius = 5;
                 turret = tower.Add<Turret>().Set("m_AcceptedTags", new[] { "Player" });
                 plane = Target(new Vector3(-10, 0, 0));
-                plane.tag = "Player";
-                Rigidbody body = plane.gameObject.Add<Rigidbody>();
-                body.useGravity = false;
-                body.velocity = new Vector3(10, 0, 0);
+                wingman = Target(new Vector3(-12, 0, 0));
+                foreach (Entity flier in new[] { plane, wingman })
+                {
+                    flier.tag = "Player";
+                    Rigidbody body = flier.gameObject.Add<Rigidbody>();
+                    body.useGravity = false;
+                    body.velocity = new Vector3(10, 0, 0);
+                }
                 Entity bird = Target(new Vector3(0, 0, 0));
                 bird.gameObject.Add<Rigidbody>().useGravity = false;
             });
@@ -74,6 +90,10 @@ namespace Tests
             Assert.Null(turret.Get("m_Target"));
             Engine.Run(0.6f);
             Assert.Same(plane, turret.Get("m_Target"));
+            // Destroyed inside the trigger, the plane sends no exit; the turret takes the next target.
+            plane.Kill();
+            Engine.Run(0.1f);
+            Assert.Same(wingman, turret.Get("m_Target"));
             Engine.Run(1.2f);
             Assert.Null(turret.Get("m_Target"));
         }

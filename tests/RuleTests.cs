@@ -99,6 +99,9 @@ namespace Tests
             Assert.True(entity == null);
             Assert.Equal(250, controller.Score);
             Assert.Equal(0, GameController.ObjectivesRemaining);
+            entity.Kill();
+            Assert.Equal(250, controller.Score);
+            Assert.Equal(0, GameController.ObjectivesRemaining);
         }
 
         [Fact]

@@ -60,6 +60,17 @@ namespace Tests
             Assert.Equal(damaged.Count, damaged.Distinct().Count());
             play.Do("wait 3");
             Assert.Equal(0, Count("NukeBlast(Clone)"));
+
+            // A quarter ring from radius 1 to 2 in segments of 45 degrees covers two of them.
+            RadialMesh ring = new GameObject("Ring").Add<RadialMesh>();
+            ring.Initialise(2, 1, 8, 0.5f, 25);
+            Mesh mesh = ring.GetComponent<MeshFilter>().mesh;
+            Assert.All(mesh.vertices, v => Assert.InRange(v.magnitude, 0.999f, 2.001f));
+            int[] indices = (int[])mesh.Get("m_Indices");
+            float area = 0;
+            for (int i = 0; i < indices.Length; i += 3)
+                area += Vector3.Cross(mesh.vertices[indices[i + 1]] - mesh.vertices[indices[i]], mesh.vertices[indices[i + 2]] - mesh.vertices[indices[i]]).magnitude / 2;
+            Assert.Equal(3 * Mathf.Sin(Mathf.PI / 4), area, 3);
         }
 
         [Fact]

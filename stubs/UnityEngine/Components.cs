@@ -24,6 +24,7 @@ namespace UnityEngine
 
         public void SetIndices(int[] a_Indices, MeshTopology a_Topology, int a_Submesh) { m_Indices = a_Indices; }
         public void MarkDynamic() { }
+        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; m_Indices = new int[0]; }
 
         internal static Mesh Cube()
         {
