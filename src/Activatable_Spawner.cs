@@ -23,8 +23,8 @@ public class Activatable_Spawner : Activatable
 		GameObject obj = Instantiate(m_Object, transform.position, Quaternion.Euler(m_UseX == true ? Random.Range(0.0f, 360.0f) : 0.0f, m_UseY == true ? Random.Range(0.0f, 360.0f) : 0.0f, m_UseZ == true ? Random.Range(0.0f, 360.0f) : 0.0f)) as GameObject;
 		obj.transform.position = transform.position;
 
-		// Toggles off and on the NavMeshAgent on this spawner's own GameObject, when it has one.
-		NavMeshAgent agent = GetComponent<NavMeshAgent>();
+		// Toggles off and on the spawned object's NavMeshAgent, when it has one, so it is re-placed.
+		NavMeshAgent agent = obj.GetComponent<NavMeshAgent>();
 		if(agent != null)
 		{
 			agent.enabled = false;

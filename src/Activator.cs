@@ -65,7 +65,8 @@ public abstract class Activator : MonoBehaviour
         // Draws a line from this activator to each target while it is selected in the editor.
         foreach (Activatable obj in m_Activatables)
         {
-            Debug.DrawLine(transform.position, obj.transform.position);
+            if (obj != null)
+                Debug.DrawLine(transform.position, obj.transform.position);
         }
         OnGizmosSelected();
     }

@@ -123,6 +123,7 @@ public class BombDoor : Weapon
 		// Only the last bomb of a burst starts the reload and raises the reload flag.
 		if(m_BombsRemainingToDrop == 0)
 		{
+			m_BombDropTimer = 0.0f;
 			m_BombReloadTimer = m_BombReloadDelay;
 			m_ReloadTriggered = true;
 		}

@@ -37,6 +37,7 @@ public class CameraController : MonoBehaviour {
                     m_TargetRotation = Mathf.InverseLerp(PlaneHeightLimiter.Instance.GetCameraTiltHeight(), PlaneHeightLimiter.Instance.GetCameraTiltHeightEnd(), m_Pivot.transform.position.y);
                 }
                 else {
+                    m_TargetRotation = 0f;
                     if (m_Pivot.transform.rotation != m_InitialRotation) {
                         m_Pivot.transform.rotation = m_InitialRotation;
                     }

@@ -51,7 +51,9 @@ public class ClusterBomb : Bomb {
 		Vector3 tRandHeading;
 		Rigidbody parentRB = GetComponent<Rigidbody>();
 
-		for(int i = 0; i < Random.Range(m_MinimumCount, m_MaximumCount); i++) {
+		float tCount = Random.Range(m_MinimumCount, m_MaximumCount);
+
+		for(int i = 0; i < tCount; i++) {
 			tRandHeading = GetRandomHeading();
 			if(m_Clusterlet != null) {
 				tClusterlet = Instantiate(m_Clusterlet, transform.position, Quaternion.identity) as GameObject;

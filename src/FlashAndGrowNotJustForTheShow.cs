@@ -101,6 +101,7 @@ public class FlashAndGrowNotJustForTheShow : MonoBehaviour
     public void Restart()
     {
         m_CurrentTime = 0;
+        m_ScalingUp = true;
     }
 
     internal class cMaterialRenderer

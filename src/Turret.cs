@@ -146,11 +146,11 @@ public class Turret : MonoBehaviour {
 
     private void UpdateRotation() {
         Vector3 forward = m_RotationalTarget.transform.forward;
-        forward.z = 0.0f;
+        forward.x = 0.0f;
 
         m_CurrentHeading = Quaternion.LookRotation(forward).eulerAngles.x;
 
-        float newRotation = Mathf.MoveTowardsAngle(m_CurrentHeading, m_TargetHeading, m_RotationalSpeed * Time.fixedDeltaTime);
+        float newRotation = Mathf.MoveTowardsAngle(m_CurrentHeading, m_TargetHeading, m_RotationalSpeed * Time.deltaTime);
 
         m_RotationalTarget.transform.localRotation = Quaternion.Euler(newRotation, 0.0f, 0.0f);
     }

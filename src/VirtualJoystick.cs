@@ -52,7 +52,7 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler
             }
         }
 
-        if(GameController.m_PlayerController != null)
+        if(GameController.m_PlayerController != null && m_Thumbstick != null)
         {
             // x is negated so angles run counter-clockwise from up: up gives 0, left 90 and down
             // 180, while right gives -90 from Atan2, which the first branch turns into 270.

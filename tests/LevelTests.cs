@@ -183,7 +183,7 @@ namespace Tests
         {
             Play play = Level("WaterIsland", "Spitfire", null, "BombDoor");
             Entity bunker = Play.Find<Entity>("Atoll(Clone)/Bunker#1");
-            float first = BunkerX(0, 2.0f), second = BunkerX(1, 5.2f);
+            float first = BunkerX(0, 2.0f), second = BunkerX(1, 3.6f);
             play.Until(() => Pivot.x >= first);
             play.Do("key LeftControl");
             play.Until(() => Plane.transform.localScale.x > 1.2f);
@@ -283,7 +283,7 @@ namespace Tests
         {
             Play play = Play.Start();
             play.Do("wait 3", "key Space", "key Space", "key Space", "wait 0.1");
-            float first = BunkerX(0, 5.2f), second = BunkerX(1, 5.2f);
+            float first = BunkerX(0, 5.2f), second = BunkerX(1, 3.6f);
             play.Until(() => Pivot.x >= first);
             play.Do("key LeftControl");
             play.Until(() => Pivot.x >= second);
