@@ -289,7 +289,7 @@ public class Gun : Weapon
 				Reload();
 
 				if (m_ReloadingSound != null && m_ReloadingSound.Count > 0)
-					m_AudioSource.PlayOneShot(m_ReloadingSound[(int)UnityEngine.Random.Range(0, m_ReloadingSound.Count)]);
+					m_AudioSource.PlayOneShot(m_ReloadingSound[UnityEngine.Random.Range(0, m_ReloadingSound.Count)]);
 			}
 		}
 	}
@@ -306,11 +306,11 @@ public class Gun : Weapon
 
         // Play shooting sound
         if (m_ShotSound != null && m_ShotSound.Count > 0)
-			m_AudioSource.PlayOneShot(m_ShotSound[(int)UnityEngine.Random.Range(0, m_ShotSound.Count)]);
+			m_AudioSource.PlayOneShot(m_ShotSound[UnityEngine.Random.Range(0, m_ShotSound.Count)]);
 		
 		// Play recoil sound
 		if (m_RecoilSound != null && m_RecoilSound.Count > 0)
-			m_AudioSource.PlayOneShot(m_RecoilSound[(int)UnityEngine.Random.Range(0, m_RecoilSound.Count)]);
+			m_AudioSource.PlayOneShot(m_RecoilSound[UnityEngine.Random.Range(0, m_RecoilSound.Count)]);
 
 		// If no barrels are present, fire off from the default position
 		if (m_Barrels == null ||

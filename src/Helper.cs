@@ -18,12 +18,12 @@ public static class Helper
 	{
 		if (a_Child != null) {
 			T result = a_Child.GetComponent<T> ();
-			if (result != (null as T)) return result;
+			if (result != null) return result;
 			// Otherwise the search climbs a level; passing above the root gives a null transform,
 			// which ends the search with null.
 			return GetFirstInstanceOfClass<T> (a_Child.parent);
 		}
-		return (null as T);
+		return null;
 	}
 
 	public static T GetFirstInstanceOfClassFromParent<T>(Transform a_Child) where T : class
@@ -33,6 +33,6 @@ public static class Helper
 			return GetFirstInstanceOfClass<T> (a_Child.parent);
 		}
 
-		return (null as T);
+		return null;
 	}
 }

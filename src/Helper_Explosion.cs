@@ -129,7 +129,7 @@ public class Helper_Explosion : MonoBehaviour
 			// Distance to the collider's transform over the radius, clamped to 0..1, picks the
 			// falloff value: radius 4 at distance 1 gives 0.25, the default curve gives 0.75, and
 			// 100 damage becomes 75.
-			if (entity != (null as Entity) && !m_HasCreatedParticle)
+			if (entity != null && !m_HasCreatedParticle)
 				entity.Damage(-1, m_DamageFallOff.Evaluate( Mathf.InverseLerp( 0.0f, m_Radius, (transform.position + m_Offset - tile.transform.position).magnitude ) ) * m_Damage );
 		}
 

@@ -110,7 +110,7 @@ public class Island : MonoBehaviour
 		{
 			// Only direct children are checked; meshes on deeper descendants do not count toward
 			// the extents.
-			GameObject gmChild = gameObject.transform.GetChild(i).gameObject as GameObject;
+			GameObject gmChild = gameObject.transform.GetChild(i).gameObject;
 			MeshFilter mfFilter = gmChild.GetComponent<MeshFilter>();
 
 			// If it has a mesh filter, it is a subobject, so add it to the list

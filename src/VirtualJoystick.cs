@@ -20,7 +20,7 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerDownHandler
     {
         // The scale is read from the grandparent's RectTransform, so this object needs two
         // ancestors; with m_Range 90 and a scale of 0.5, the limit is 45 units.
-        m_Scale = base.transform.parent.parent.GetComponent<RectTransform>().localScale.x;
+        m_Scale = transform.parent.parent.GetComponent<RectTransform>().localScale.x;
 
         if(m_Thumbstick != null)
         {
