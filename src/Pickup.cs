@@ -88,9 +88,7 @@ public class Pickup : MonoBehaviour
 		if ( m_AcceptedTags.Count == 0 )
 			return false;
 
-		var list = m_AcceptedTags;
-
-		foreach ( var tag in list )
+		foreach ( var tag in m_AcceptedTags )
 		{
 			if ( a_GameObject.CompareTag( tag ) )
 				return false;
@@ -105,9 +103,7 @@ public class Pickup : MonoBehaviour
 		if ( m_RejectedTags.Count == 0 )
 			return false;
 
-		var list = m_RejectedTags;
-
-		foreach ( var tag in list )
+		foreach ( var tag in m_RejectedTags )
 		{
 			if ( a_GameObject.CompareTag( tag ) )
 				return true;

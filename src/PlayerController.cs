@@ -352,9 +352,7 @@ public class PlayerController : Entity
             // the ceiling. Descending is never slowed.
             if ( m_PlanePivot.transform.position.y > PlaneHeightLimiter.Instance.GetUpwardsSlowdown() && m_Velocity.y > 0.0f )
             {
-                var velocity = m_Velocity;
-                velocity.y = velocity.y * ( 1.0f - pitchSlow );
-                m_Velocity = velocity;
+                m_Velocity.y = m_Velocity.y * ( 1.0f - pitchSlow );
             }
         }
 
@@ -378,9 +376,7 @@ public class PlayerController : Entity
             // approaches Limit. Moving back toward positive x stays at full speed.
             if ( m_PlanePivot.transform.position.x < IslandController.Instance.Slowdown && m_Velocity.x < 0.0f )
             {
-                var velocity = m_Velocity;
-                velocity.x = velocity.x * finalPitchSlow;
-                m_Velocity = velocity;
+                m_Velocity.x = m_Velocity.x * finalPitchSlow;
             }
         }
 
