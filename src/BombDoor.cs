@@ -131,8 +131,8 @@ public class BombDoor : Weapon
 		Projectile projectile = obj.GetComponent<Projectile>();
 		if(projectile != null)
 		{
-			int damage = 1;
-			projectile.Initialise(damage, Vector3.zero, 0.0f);
+			int teamID = 1;
+			projectile.Initialise(teamID, Vector3.zero, 0.0f);
 		}
 	}
 	

@@ -99,9 +99,9 @@ public class GameController : MonoBehaviour
 
                 if (bombObject != null)
                 {
-                    BombDoorLocator[] gunLocators = m_PlayerController.GetComponentsInChildren<BombDoorLocator>();
+                    BombDoorLocator[] bombDoorLocators = m_PlayerController.GetComponentsInChildren<BombDoorLocator>();
 
-                    foreach (BombDoorLocator locator in gunLocators)
+                    foreach (BombDoorLocator locator in bombDoorLocators)
                     {
                         GameObject bomb = Instantiate(bombObject) as GameObject;
                         bomb.transform.parent = locator.transform.parent;
@@ -119,14 +119,14 @@ public class GameController : MonoBehaviour
 
                 if (specialObject != null)
                 {
-                    SpecialLocator[] gunLocators = m_PlayerController.GetComponentsInChildren<SpecialLocator>();
+                    SpecialLocator[] specialLocators = m_PlayerController.GetComponentsInChildren<SpecialLocator>();
 
-                    foreach (SpecialLocator locator in gunLocators)
+                    foreach (SpecialLocator locator in specialLocators)
                     {
-                        GameObject bomb = Instantiate(specialObject) as GameObject;
-                        bomb.transform.parent = locator.transform.parent;
-                        bomb.transform.localPosition = locator.transform.localPosition;
-                        bomb.transform.localRotation = locator.transform.localRotation;
+                        GameObject special = Instantiate(specialObject) as GameObject;
+                        special.transform.parent = locator.transform.parent;
+                        special.transform.localPosition = locator.transform.localPosition;
+                        special.transform.localRotation = locator.transform.localRotation;
 
                         Destroy(locator.gameObject);
                     }

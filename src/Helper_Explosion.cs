@@ -109,13 +109,13 @@ public class Helper_Explosion : MonoBehaviour
 	{
 		// Each collider is handled on its own, so an object with several colliders in range is
 		// pushed and damaged once per collider.
-		Collider[] affectedTiles = Physics.OverlapSphere ( transform.position + m_Offset, m_Radius, m_LayerMask);
-		foreach (Collider tile in affectedTiles)
+		Collider[] hits = Physics.OverlapSphere ( transform.position + m_Offset, m_Radius, m_LayerMask);
+		foreach (Collider hit in hits)
         {
-            if (tile.isTrigger) continue;
+            if (hit.isTrigger) continue;
 			
 			// The rigidbody is looked for on the collider's object first, then on its ancestors.
-			Rigidbody rb = Helper.GetFirstInstanceOfClass<Rigidbody> (tile.transform);
+			Rigidbody rb = Helper.GetFirstInstanceOfClass<Rigidbody> (hit.transform);
 
             if (rb != null)
             {
@@ -124,13 +124,13 @@ public class Helper_Explosion : MonoBehaviour
                 rb.AddExplosionForce(m_Force, transform.position + m_Offset, m_Radius);
             }
 
-			Entity entity = Helper.GetFirstInstanceOfClass<Entity>(tile.transform);
+			Entity entity = Helper.GetFirstInstanceOfClass<Entity>(hit.transform);
 			
 			// Distance to the collider's transform over the radius, clamped to 0..1, picks the
 			// falloff value: radius 4 at distance 1 gives 0.25, the default curve gives 0.75, and
 			// 100 damage becomes 75.
 			if (entity != null && !m_HasCreatedParticle)
-				entity.Damage(-1, m_DamageFallOff.Evaluate( Mathf.InverseLerp( 0.0f, m_Radius, (transform.position + m_Offset - tile.transform.position).magnitude ) ) * m_Damage );
+				entity.Damage(-1, m_DamageFallOff.Evaluate( Mathf.InverseLerp( 0.0f, m_Radius, (transform.position + m_Offset - hit.transform.position).magnitude ) ) * m_Damage );
 		}
 
         // Both branches set the flag, so the first blast always ends damage for later ones, with

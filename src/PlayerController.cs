@@ -104,31 +104,31 @@ public class PlayerController : Entity
         m_InitialRotation = transform.rotation;
         m_AudioSource = GetComponent< AudioSource >();
         m_Weapons = new List< Weapon >();
-        var gun = GetComponentsInChildren< Gun >();
+        var guns = GetComponentsInChildren< Gun >();
 
-        foreach ( var i in gun )
+        foreach ( var gun in guns )
         {
             // The first gun and the first bomb door found drive the reload UI. Every one found is
             // added to m_Weapons.
             if ( m_Gun == null )
             {
-                m_Gun = i;
+                m_Gun = gun;
             }
 
-            m_Weapons.Add( i );
+            m_Weapons.Add( gun );
         }
 
-        var bombDoor = GetComponentsInChildren< BombDoor >();
+        var bombDoors = GetComponentsInChildren< BombDoor >();
 
-        foreach ( var i in bombDoor )
+        foreach ( var bombDoor in bombDoors )
         {
             if ( m_BombDoor == null )
             {
-                m_BombDoor = i;
+                m_BombDoor = bombDoor;
             }
 
-            m_Weapons.Add( i );
-            i.OwnerRef = this;
+            m_Weapons.Add( bombDoor );
+            bombDoor.OwnerRef = this;
         }
 
         m_BombReload = FindObjectOfType< UI_BombReload >();
@@ -169,29 +169,29 @@ public class PlayerController : Entity
     {
         // The weapons OnCreate listed are found again below, so the list starts afresh.
         m_Weapons.Clear();
-        var gun = GetComponentsInChildren< Gun >();
+        var guns = GetComponentsInChildren< Gun >();
 
-        foreach ( var i in gun )
+        foreach ( var gun in guns )
         {
             if ( m_Gun == null )
             {
-                m_Gun = i;
+                m_Gun = gun;
             }
 
-            m_Weapons.Add( i );
+            m_Weapons.Add( gun );
         }
 
-        var bombDoor = GetComponentsInChildren< BombDoor >();
+        var bombDoors = GetComponentsInChildren< BombDoor >();
 
-        foreach ( var i in bombDoor )
+        foreach ( var bombDoor in bombDoors )
         {
             if ( m_BombDoor == null )
             {
-                m_BombDoor = i;
+                m_BombDoor = bombDoor;
             }
 
-            m_Weapons.Add( i );
-            i.OwnerRef = this;
+            m_Weapons.Add( bombDoor );
+            bombDoor.OwnerRef = this;
         }
 
         if ( m_GunReload != null && m_Gun != null )
