@@ -277,20 +277,20 @@ public class IslandController : MonoBehaviour
 		// The pivot goes to m_NextFreeLocation minus m_Neg, so the left edge sits on that spot:
 		// with a free location of 50 and m_Neg −3, the pivot is at 53; with a width of 8 and a gap
 		// of 20, the free location then becomes 78.
-		Island is_component = newIsland.GetComponent<Island>();
+		Island island = newIsland.GetComponent<Island>();
 
 		// Position it next to the previous one
-		newIsland.transform.position += new Vector3( (m_NextFreeLocation + -is_component.m_Neg), 0, 0 );
+		newIsland.transform.position += new Vector3( (m_NextFreeLocation + -island.m_Neg), 0, 0 );
 
 		// Add the trailing gap
-		is_component.TrailingGap = Random.Range(m_MinimumDistance, m_MaximumDistance);
+		island.TrailingGap = Random.Range(m_MinimumDistance, m_MaximumDistance);
 
 		// Update the next free location
-		m_NextFreeLocation += is_component.GetTotalWidth();
+		m_NextFreeLocation += island.GetTotalWidth();
 		
 		// Islands are appended in left-to-right order, which is what lets Update treat index 0 as
 		// the leftmost island.
-		m_Level.Add( is_component );
+		m_Level.Add( island );
 	}
 	
 }

@@ -47,21 +47,21 @@ public class NuclearDamageController : MonoBehaviour
     {
         m_AlreadyDamaged = new List<GameObject>();
 
-        var temp = new GameObject("ExpansionRing");
-        temp.transform.parent = transform;
-        temp.transform.localPosition = m_PositonOffset;
-        temp.transform.localRotation = Quaternion.Euler(m_RotationOffset);
+        var ring = new GameObject("ExpansionRing");
+        ring.transform.parent = transform;
+        ring.transform.localPosition = m_PositonOffset;
+        ring.transform.localRotation = Quaternion.Euler(m_RotationOffset);
 
-        m_ExpansionRing = temp.AddComponent<RadialMesh>();
+        m_ExpansionRing = ring.AddComponent<RadialMesh>();
         m_ExpansionRing.Initialise(m_StartRadius, 5.0f, 36, 0.8f, 100.0f);
         m_ExpansionRing.MeshMaterial = m_ExpansionMat;
 
-        temp = new GameObject("ExpansionRing");
-        temp.transform.parent = transform;
-        temp.transform.localPosition = m_PositonOffset;
-        temp.transform.localRotation = Quaternion.Euler(m_RotationOffset);
+        ring = new GameObject("ExpansionRing");
+        ring.transform.parent = transform;
+        ring.transform.localPosition = m_PositonOffset;
+        ring.transform.localRotation = Quaternion.Euler(m_RotationOffset);
 
-        m_ExpansionRing2 = temp.AddComponent<RadialMesh>();
+        m_ExpansionRing2 = ring.AddComponent<RadialMesh>();
         m_ExpansionRing2.Initialise(m_StartRadius, 5.0f, 36, 0.8f, 100.0f);
         m_ExpansionRing2.MeshMaterial = m_ExpansionMat;
     }
