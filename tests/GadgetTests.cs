@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 16 and 17: the activators, reactions and helpers in the example's scenes, then the
-    // filters and counts they rest on.
+    // The activators, reactions and helpers in the example's scenes, then the filters and counts
+    // they rest on.
     public class GadgetTests
     {
         static int Count(string a_Name) { return LevelTests.Count(a_Name); }

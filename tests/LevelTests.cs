@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 7 to 15, typed at the example's level scenes.
+    // The levels, typed at the example's level scenes.
     public class LevelTests
     {
         /// <summary>A level loaded with the plane and fittings that the menu's Play hands on.</summary>

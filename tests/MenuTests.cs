@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 1 to 6, typed at the example's menu scenes.
+    // The menu, typed at the example's menu scenes.
     public class MenuTests
     {
         static string Item(string a_Group, int a_N) { return "MenuCanvas/UpgradeCanvas/" + a_Group + "/Item Container#" + a_N + "/Background Image"; }

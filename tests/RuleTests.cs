@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Rules that the jobs rest on and that need no scene of the example.
+    // Rules that the game rests on and that need no scene of the example.
     public class RuleTests
     {
         [Fact]
